@@ -1,0 +1,133 @@
+// The scene builders: each creates by code what the scene file would hold. Serialized fields
+// that stand for art, sound or plain scene objects get blank placeholders named after the field.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using KanKikuchi.AudioManager;
+using TMPro;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using Object = UnityEngine.Object;
+
+public static partial class Host
+{
+    static GameObject Make(string name, Transform parent = null, string tag = "Untagged")
+    {
+        var g = new GameObject(name) { tag = tag };
+        if (parent != null) g.transform.SetParent(parent, false);
+        return g;
+    }
+    static T Add<T>(string name, Transform parent = null) where T : Component => Make(name, parent).AddComponent<T>();
+
+    /// <summary>A blank stand-in for an asset or scene object of the given type, named after its field.</summary>
+    static object Placeholder(Type t, string name, Transform parent)
+    {
+        name = name.TrimStart('_');
+        if (t == typeof(GameObject)) return Make(name, parent);
+        if (t == typeof(AudioClip)) return AudioClip.Create(name, 44100, 1, 44100, false);
+        if (t == typeof(Sprite) || t == typeof(Material) || t == typeof(AnimationClip) || t == typeof(Texture2D) && false)
+        { var o = (Object)Activator.CreateInstance(t); o.name = name; return o; }
+        if (typeof(Component).IsAssignableFrom(t) && t.Assembly == typeof(Object).Assembly)
+            return Make(name, parent).AddComponent(t == typeof(TMP_Text) ? typeof(TextMeshProUGUI) : t == typeof(Collider2D) ? typeof(CircleCollider2D) : t);
+        return null;
+    }
+    /// <summary>Fills each empty serialized field of the script with placeholders (lists with `count` entries).</summary>
+    static T Fill<T>(T mb, int count = 3) where T : Component
+    {
+        for (var t = mb.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+            foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
+                var v = f.GetValue(mb);
+                var ft = f.FieldType;
+                if (v == null || (v is Object uo && !uo))
+                {
+                    if (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) v = null;
+                    else { f.SetValue(mb, Placeholder(ft, f.Name, mb.transform)); continue; }
+                }
+                var et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+                if (et == null || (v is ICollection c && c.Count > 0) || Placeholder(et, "probe", null) is var probe && probe == null) continue;
+                if (probe is GameObject pg) Object.DestroyImmediate(pg); else if (probe is Component pc) Object.DestroyImmediate(pc.gameObject);
+                var items = Enumerable.Range(0, count).Select(i => Placeholder(et, f.Name + i, mb.transform)).ToArray();
+                if (ft.IsArray) { var a = Array.CreateInstance(et, count); for (int i = 0; i < count; i++) a.SetValue(items[i], i); f.SetValue(mb, a); }
+                else { var l = (IList)Activator.CreateInstance(ft); foreach (var i in items) l.Add(i); f.SetValue(mb, l); }
+            }
+        return mb;
+    }
+    static void Set(object o, string field, object value) =>
+        o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, value);
+
+    static void Managers()
+    {
+        if (GameManager.instance == null) Add<GameManager>("GameManager");
+        var mm = Add<MusicManager>("MusicManager");
+        mm.voiceAudioSource = mm.gameObject.AddComponent<AudioSource>();
+        mm.systemSEAudioSource = mm.gameObject.AddComponent<AudioSource>();
+        Fill(mm, 12);
+        // The second GameManager on reload destroys itself in its Awake, as the scene would let it.
+        if (GameManager.instance != null) Add<GameManager>("GameManager");
+    }
+
+    static void PlayerInputOn(GameObject g) => g.AddComponent<PlayerInput>().actions = Actions;
+
+    static void BuildTitle()
+    {
+        Managers();
+        Make("Main Camera", null, "MainCamera").AddComponent<Camera>();
+        var canvas = Make("Canvas").transform;
+        var title = Add<TitleManager>("TitleManager");
+        PlayerInputOn(title.gameObject);
+        Fill(title, 2);
+        Set(title, "_pushStartTX", Add<TextMeshProUGUI>("PushStartTX", canvas).gameObject);
+        title.gameObject.AddComponent<KonamiCommandChecker>();
+        Fill(Add<TitleMenu_MusicSelect>("MusicSelect", canvas));
+        Fill(Add<TextMeshProUGUI>("Title_InfoR", canvas).gameObject.AddComponent<Title_InfoR>());
+        Fill(Add<TextMeshProUGUI>("CharacterModel", canvas).gameObject.AddComponent<CharacterModel>());
+        Fill(Add<ScreenController>("ScreenController"));
+    }
+
+    static void BuildTestRoom()
+    {
+        Make("Main Camera", null, "MainCamera").AddComponent<Camera>();
+        var canvas = Make("Canvas").transform;
+        var input = Make("PlayerInput");
+        PlayerInputOn(input);
+
+        var shot = Make("PlayerShot", null, "PL_Weapons");
+        shot.SetActive(false);
+        shot.AddComponent<CircleCollider2D>().isTrigger = true;
+        Fill(shot.AddComponent<PlayerMainShot>());
+        var pool = Add<ObjectPooledCtrl>("PlayerShotPool");
+        pool.PooledObject = shot; pool.bulletCount = 20;
+
+        var player = Make("Player");
+        player.AddComponent<CircleCollider2D>().isTrigger = true;
+        var pc = player.AddComponent<PlayerController>();
+        Set(pc, "_baseSpeed", 8);
+        Set(pc, "_objectPoolCtrl", pool);
+        Fill(pc);
+
+        var board = Fill(Add<GameStartBoard>("GameStartBoard", canvas));
+        Fill(Add<ScoreDisplay>("Score", canvas));
+        Fill(Add<Timer_CountDown>("Timer", canvas));
+        Fill(Add<SceaneController>("SceaneController"));
+        Fill(Add<MusicBox>("MusicBox"));
+        // The start animations end: their events call these as the clips would.
+        At(60, () => { Invoke(pc, "_StartAnimationSE"); Invoke(pc, "_StartAnimationFinish"); Invoke(board, "_StartRoutine"); });
+    }
+
+    static void Invoke(Component c, string method)
+    {
+        if (c) c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, null);
+    }
+    static readonly List<(int frame, Action act)> timeline = new List<(int, Action)>();
+    static bool timelineHooked;
+    /// <summary>Runs an animation event or button call `frames` frames from now.</summary>
+    static void At(int frames, Action act)
+    {
+        if (!timelineHooked) { timelineHooked = true; Engine.frameEnd += () => { foreach (var e in timeline.Where(e => e.frame <= Time.frameCount).ToList()) { timeline.Remove(e); e.act(); } }; }
+        timeline.Add((Time.frameCount + frames, act));
+    }
+}
