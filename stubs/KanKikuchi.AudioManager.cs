@@ -75,7 +75,7 @@ namespace KanKikuchi.AudioManager
                     if (p.fadeTime >= p.fadeDuration)
                     {
                         var cb = p.fadeCallback; p.fadeCallback = null;
-                        p.fadeFrom = p.fadeTo = p.fadeTo; p.fadeDuration = 0;
+                        p.fadeFrom = p.fadeTo; p.fadeDuration = 0;
                         if (p.fadeTo <= 0) { players.Remove(p); Console.WriteLine("[" + Tag + "] faded out " + p.name); }
                         cb?.Invoke();
                         continue;

@@ -104,12 +104,13 @@ public static partial class Host
 
         var player = Make("Player");
         player.AddComponent<CircleCollider2D>().isTrigger = true;
+        player.AddComponent<Animator>();
         var pc = player.AddComponent<PlayerController>();
         Set(pc, "_baseSpeed", 8);
         Set(pc, "_objectPoolCtrl", pool);
         Fill(pc);
 
-        var board = Fill(Add<GameStartBoard>("GameStartBoard", canvas));
+        var board = Fill(Add<Animator>("GameStartBoard", canvas).gameObject.AddComponent<GameStartBoard>());
         Fill(Add<ScoreDisplay>("Score", canvas));
         Fill(Add<Timer_CountDown>("Timer", canvas));
         Fill(Add<SceaneController>("SceaneController"));
