@@ -22,16 +22,17 @@ public static partial class Host
     static T Add<T>(string name, Transform parent = null) where T : Component => Make(name, parent).AddComponent<T>();
 
     /// <summary>A blank stand-in for an asset or scene object of the given type, named after its field.</summary>
+    static bool Placeable(Type t) => t == typeof(GameObject) || t == typeof(AudioClip) || IsAsset(t)
+        || typeof(Component).IsAssignableFrom(t) && t.Assembly == typeof(Object).Assembly;
+    static bool IsAsset(Type t) => t == typeof(Sprite) || t == typeof(Material) || t == typeof(AnimationClip);
     static object Placeholder(Type t, string name, Transform parent)
     {
+        if (!Placeable(t)) return null;
         name = name.TrimStart('_');
         if (t == typeof(GameObject)) return Make(name, parent);
         if (t == typeof(AudioClip)) return AudioClip.Create(name, 44100, 1, 44100, false);
-        if (t == typeof(Sprite) || t == typeof(Material) || t == typeof(AnimationClip) || t == typeof(Texture2D) && false)
-        { var o = (Object)Activator.CreateInstance(t); o.name = name; return o; }
-        if (typeof(Component).IsAssignableFrom(t) && t.Assembly == typeof(Object).Assembly)
-            return Make(name, parent).AddComponent(t == typeof(TMP_Text) ? typeof(TextMeshProUGUI) : t == typeof(Collider2D) ? typeof(CircleCollider2D) : t);
-        return null;
+        if (IsAsset(t)) { var o = (Object)Activator.CreateInstance(t); o.name = name; return o; }
+        return Make(name, parent).AddComponent(t == typeof(TMP_Text) ? typeof(TextMeshProUGUI) : t == typeof(Collider2D) ? typeof(CircleCollider2D) : t);
     }
     /// <summary>Fills each empty serialized field of the script with placeholders (lists with `count` entries).</summary>
     static T Fill<T>(T mb, int count = 3) where T : Component
@@ -48,8 +49,7 @@ public static partial class Host
                     else { f.SetValue(mb, Placeholder(ft, f.Name, mb.transform)); continue; }
                 }
                 var et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
-                if (et == null || (v is ICollection c && c.Count > 0) || Placeholder(et, "probe", null) is var probe && probe == null) continue;
-                if (probe is GameObject pg) Object.DestroyImmediate(pg); else if (probe is Component pc) Object.DestroyImmediate(pc.gameObject);
+                if (et == null || (v is ICollection c && c.Count > 0) || !Placeable(et)) continue;
                 var items = Enumerable.Range(0, count).Select(i => Placeholder(et, f.Name + i, mb.transform)).ToArray();
                 if (ft.IsArray) { var a = Array.CreateInstance(et, count); for (int i = 0; i < count; i++) a.SetValue(items[i], i); f.SetValue(mb, a); }
                 else { var l = (IList)Activator.CreateInstance(ft); foreach (var i in items) l.Add(i); f.SetValue(mb, l); }
