@@ -32,7 +32,8 @@ namespace UnityEngine.InputSystem
             if (!enabled) return false;
             this.value = value ?? 1f; pressed = true;
             started?.Invoke(new CallbackContext(this, InputActionPhase.Started));
-            performed?.Invoke(new CallbackContext(this, InputActionPhase.Performed));
+            // A handler that disabled the map has canceled the press already.
+            if (pressed) performed?.Invoke(new CallbackContext(this, InputActionPhase.Performed));
             return true;
         }
         /// <summary>Host side: a held stick or button that moved while held (performed only).</summary>
@@ -77,7 +78,7 @@ namespace UnityEngine.InputSystem
         public InputAction FindAction(string name) => list.FirstOrDefault(a => a.name == name);
         public InputAction this[string name] => FindAction(name);
         public void Enable() => enabled = true;
-        public void Disable() { enabled = false; foreach (var a in list) a.Release(); }
+        public void Disable() { foreach (var a in list) a.Release(); enabled = false; }
     }
 
     public class InputActionAsset : ScriptableObject

@@ -45,6 +45,9 @@ public static partial class Host
 
     public static void Start()
     {
+        Engine.Reset();
+        timeline.Clear(); held.Clear();
+        if (Actions.FindActionMap("Command") == null)
         foreach (var (map, action, method) in Bindings)
         {
             var a = (Actions.FindActionMap(map) ?? Actions.AddActionMap(map)).AddAction(action);

@@ -80,6 +80,7 @@ public static partial class Host
         var title = Add<TitleManager>("TitleManager");
         PlayerInputOn(title.gameObject);
         Fill(title, 2);
+        title._bgmNumber = 4; title._plModelNumber = 1;
         Set(title, "_pushStartTX", Add<TextMeshProUGUI>("PushStartTX", canvas).gameObject);
         title.gameObject.AddComponent<KonamiCommandChecker>();
         Fill(Add<TitleMenu_MusicSelect>("MusicSelect", canvas));

@@ -156,6 +156,21 @@ namespace UnityEngine
             SceneManagement.SceneManager.LoadPending();
         }
         public static void Run(int frames) { for (int i = 0; i < frames; i++) Tick(); }
+        /// <summary>Host side: makes a template built inactive into a prefab asset: active, but outside
+        /// the scene (never ticked or found), so that Instantiate makes live copies of it.</summary>
+        public static GameObject Prefab(GameObject g)
+        {
+            void Out(GameObject x) { objects.Remove(x); foreach (var ch in x.transform.children) Out(ch.gameObject); }
+            Out(g); g.active = true; g.dontDestroy = true;
+            return g;
+        }
+        /// <summary>Destroys every object, kept ones too, so a host can start over (the tests do).</summary>
+        public static void Reset()
+        {
+            foreach (var g in AllObjects.Where(g => g.transform.parent == null).ToList()) DestroyNow(g);
+            coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
+            Time.timeScale = 1f;
+        }
 
         internal static void Destroy(Object obj, float t)
         {
