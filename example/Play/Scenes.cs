@@ -93,31 +93,15 @@ public static partial class Host
     {
         Make("Main Camera", null, "MainCamera").AddComponent<Camera>();
         var canvas = Make("Canvas").transform;
-        var input = Make("PlayerInput");
-        PlayerInputOn(input);
-
-        var shot = Make("PlayerShot", null, "PL_Weapons");
-        shot.SetActive(false);
-        shot.AddComponent<CircleCollider2D>().isTrigger = true;
-        Fill(shot.AddComponent<PlayerMainShot>());
-        var pool = Add<ObjectPooledCtrl>("PlayerShotPool");
-        pool.PooledObject = shot; pool.bulletCount = 20;
-
-        var player = Make("Player");
-        player.AddComponent<CircleCollider2D>().isTrigger = true;
-        player.AddComponent<Animator>();
-        var pc = player.AddComponent<PlayerController>();
-        Set(pc, "_baseSpeed", 8);
-        Set(pc, "_objectPoolCtrl", pool);
-        Fill(pc);
-
+        PlayerInputOn(Make("PlayerInput"));
+        BuildShip(canvas);
+        BuildEnemies(canvas);
+        BuildItems(canvas);
+        BuildStage(canvas);
+        BuildMusic(canvas);
         var board = Fill(Add<Animator>("GameStartBoard", canvas).gameObject.AddComponent<GameStartBoard>());
-        Fill(Add<ScoreDisplay>("Score", canvas));
-        Fill(Add<Timer_CountDown>("Timer", canvas));
-        Fill(Add<SceaneController>("SceaneController"));
-        Fill(Add<MusicBox>("MusicBox"));
-        // The start animations end: their events call these as the clips would.
-        At(60, () => { Invoke(pc, "_StartAnimationSE"); Invoke(pc, "_StartAnimationFinish"); Invoke(board, "_StartRoutine"); });
+        // The board's animation ends: its event calls this as the clip would.
+        At(60, () => Invoke(board, "_StartRoutine"));
     }
 
     static void Invoke(Component c, string method)

@@ -1,0 +1,27 @@
+// Runs the start's own host on input lines and returns what it printed.
+using System;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Run
+{
+    public static string Play(params string[] lines)
+    {
+        var old = Console.Out;
+        var w = new StringWriter();
+        Console.SetOut(w);
+        try
+        {
+            Host.Start();
+            foreach (var l in lines)
+            {
+                var e = Host.Command(l);
+                if (e != null) Console.WriteLine("error: " + e);
+            }
+        }
+        finally { Console.SetOut(old); }
+        return w.ToString();
+    }
+}
