@@ -69,6 +69,14 @@ public class MusicManager : MonoBehaviour
     private void Start()
     {
     }
+    void OnEnable()
+    {
+        SceneManager.sceneLoaded += OnSceneLoaded;
+    }
+    void OnDisable()
+    {
+        SceneManager.sceneLoaded -= OnSceneLoaded; // イベントのハンドラを解除
+    }
 
     private void FixedUpdate()
     {

@@ -61,6 +61,7 @@ public static partial class Host
                      .Where(m => m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute))))
             m.Invoke(null, null);
         SceneManager.LoadScene("Scene_Title");
+        Engine.Tick();
     }
 
     // The scene's PlayerInput calls the handler on the scripts; the ship's own move action gets the same stick.
@@ -131,6 +132,9 @@ public static partial class Host
         Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
         foreach (var t in UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>().Where(t => t.enabled))
             Console.WriteLine("  text " + t.name + ": " + t.text.Replace("\n", "\\n"));
+        Console.WriteLine("  music: MusicManager x" + UnityEngine.Object.FindObjectsOfType<MusicManager>().Length + ", number " + MusicManager.instance?._bgmSelectNumber
+            + ", BGM [" + string.Join(", ", KanKikuchi.AudioManager.BGMManager.Instance.GetCurrentAudioNames()) + "]");
+        if (GameManager.instance != null) Console.WriteLine("  game: start " + GameManager.instance._gameStart + ", emitter lock " + GameManager.instance._enemyEmitterLock + ", score " + GameManager.instance._score);
         Console.WriteLine("  objects: " + string.Join(", ", Engine.AllObjects.Where(g => g.activeInHierarchy).GroupBy(g => g.name).Select(g => g.Key + " x" + g.Count())));
     }
 }

@@ -63,9 +63,8 @@ public static partial class Host
     {
         if (GameManager.instance == null) Add<GameManager>("GameManager");
         var mm = Add<MusicManager>("MusicManager");
-        mm.voiceAudioSource = mm.gameObject.AddComponent<AudioSource>();
-        mm.systemSEAudioSource = mm.gameObject.AddComponent<AudioSource>();
         Fill(mm, 12);
+        MusicBoxOn(mm.gameObject);
         // The second GameManager on reload destroys itself in its Awake, as the scene would let it.
         if (GameManager.instance != null) Add<GameManager>("GameManager");
     }
@@ -79,9 +78,10 @@ public static partial class Host
         var canvas = Make("Canvas").transform;
         var title = Add<TitleManager>("TitleManager");
         PlayerInputOn(title.gameObject);
+        var push = Add<TextMeshProUGUI>("PushStartTX", canvas); push.text = "PUSH START BUTTON";
+        Set(title, "_pushStartTX", push.gameObject);
         Fill(title, 2);
         title._bgmNumber = 4; title._plModelNumber = 1;
-        Set(title, "_pushStartTX", Add<TextMeshProUGUI>("PushStartTX", canvas).gameObject);
         title.gameObject.AddComponent<KonamiCommandChecker>();
         Fill(Add<TitleMenu_MusicSelect>("MusicSelect", canvas));
         Fill(Add<TextMeshProUGUI>("Title_InfoR", canvas).gameObject.AddComponent<Title_InfoR>());

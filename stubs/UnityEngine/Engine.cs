@@ -59,6 +59,7 @@ namespace UnityEngine
         {
             if (building > 0 || !g.activeInHierarchy) return;
             foreach (var c in g.components.ToList()) if (c is MonoBehaviour mb && !mb.destroyed && g.activeInHierarchy) Wake(mb);
+                else if (c is AudioSource a && a.playOnAwake && a.enabled && !a.isPlaying) a.Play();
             foreach (var ch in g.transform.children.ToList()) if (ch.gameObject.active) Activate(ch.gameObject);
         }
         internal static void Deactivate(GameObject g)
@@ -131,7 +132,7 @@ namespace UnityEngine
             Time.realtimeSinceStartup += Time.unscaledDeltaTime;
             Time.deltaTime = Time.unscaledDeltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (var mb in Live()) if (mb.enabled && !mb.started && !mb.destroyed) { mb.started = true; Send(mb, "Start"); }
+            foreach (var mb in Live()) if (mb.enabled && !mb.started && !mb.destroyed && mb.gameObject.activeInHierarchy) { mb.started = true; Send(mb, "Start"); }
             fixedAccum += Time.deltaTime;
             while (fixedAccum >= Time.fixedDeltaTime - 1e-6f && Time.fixedDeltaTime > 0)
             {

@@ -163,7 +163,9 @@ namespace UnityEngine
             public float startSize { get => ps.startSize; set => ps.startSize = value; }
             public int maxParticles { get => ps.maxParticles; set => ps.maxParticles = value; }
         }
-        public bool isPlaying => playing;
+        /// <summary>Seconds left of the one-shots started on this source.</summary>
+        [NonSerialized] float oneShotLeft;
+        public bool isPlaying => playing || oneShotLeft > 0;
         public bool isStopped => !playing;
         public void Play() => playing = true;
         public void Stop() => playing = false;
@@ -249,17 +251,26 @@ namespace UnityEngine
         [NonSerialized] bool playing, hooked;
         /// <summary>Playback position in seconds; it advances each frame while the source plays.</summary>
         public float time;
-        public bool isPlaying => playing;
+        /// <summary>Seconds left of the one-shots started on this source.</summary>
+        [NonSerialized] float oneShotLeft;
+        public bool isPlaying => playing || oneShotLeft > 0;
         void Advance()
         {
             if (destroyed) { Engine.frameEnd -= Advance; return; }
+            oneShotLeft -= Time.deltaTime;
             if (!playing || clip == null) return;
             time += Time.deltaTime * pitch;
             if (time >= clip.length) { if (loop) time -= clip.length; else { time = 0; playing = false; } }
         }
         public void Play() { if (!hooked) { hooked = true; Engine.frameEnd += Advance; } time = 0; playing = clip != null; if (clip != null) Console.WriteLine("[Audio] " + name + ": " + clip.name); }
-        public void PlayOneShot(AudioClip c, float volumeScale = 1f) { if (c != null) Console.WriteLine("[Audio] " + name + ": " + c.name); }
-        public void Stop() => playing = false;
+        public void PlayOneShot(AudioClip c, float volumeScale = 1f)
+        {
+            if (c == null) return;
+            if (!hooked) { hooked = true; Engine.frameEnd += Advance; }
+            oneShotLeft = Math.Max(oneShotLeft, c.length);
+            Console.WriteLine("[Audio] " + name + ": " + c.name);
+        }
+        public void Stop() { playing = false; oneShotLeft = 0; }
         public void Pause() => playing = false;
         public void UnPause() => playing = clip != null;
     }
