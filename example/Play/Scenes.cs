@@ -87,6 +87,16 @@ public static partial class Host
         Fill(Add<TextMeshProUGUI>("Title_InfoR", canvas).gameObject.AddComponent<Title_InfoR>());
         Fill(Add<TextMeshProUGUI>("CharacterModel", canvas).gameObject.AddComponent<CharacterModel>());
         Fill(Add<ScreenController>("ScreenController"));
+        // Texts typed letter by letter with a sound per letter, and the rotating tips.
+        foreach (var (name, text) in new[] { ("TypeWriterText", "CARNIVAL MODE"), ("TypeWriter2Text", "TEST ROOM") })
+        {
+            var t = Add<TextMeshProUGUI>(name, canvas);
+            t.text = text;
+            var se = t.gameObject.AddComponent<AudioSource>();
+            se.clip = AudioClip.Create("typeSE", 2205, 1, 44100, false); se.playOnAwake = false;
+            Set(name == "TypeWriterText" ? t.gameObject.AddComponent<TypeWriter>() : (Component)t.gameObject.AddComponent<TypeWriter2>(), "text", t);
+        }
+        Add<TextChanger>("TextChanger", canvas).textMeshPro = Add<TextMeshProUGUI>("TipsText", canvas);
     }
 
     static void BuildTestRoom()

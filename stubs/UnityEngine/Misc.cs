@@ -163,9 +163,7 @@ namespace UnityEngine
             public float startSize { get => ps.startSize; set => ps.startSize = value; }
             public int maxParticles { get => ps.maxParticles; set => ps.maxParticles = value; }
         }
-        /// <summary>Seconds left of the one-shots started on this source.</summary>
-        [NonSerialized] float oneShotLeft;
-        public bool isPlaying => playing || oneShotLeft > 0;
+        public bool isPlaying => playing;
         public bool isStopped => !playing;
         public void Play() => playing = true;
         public void Stop() => playing = false;
