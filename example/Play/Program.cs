@@ -46,7 +46,7 @@ public static partial class Host
     public static void Start()
     {
         Engine.Reset();
-        timeline.Clear(); held.Clear();
+        timeline.Clear(); held.Clear(); clicks.Clear(); validators.Clear();
         if (Actions.FindActionMap("Command") == null)
         foreach (var (map, action, method) in Bindings)
         {
@@ -57,6 +57,9 @@ public static partial class Host
         }
         SceneManager.Register("Scene_Title", BuildTitle);
         SceneManager.Register("Scene_TestRoom", BuildTestRoom);
+        SceneManager.Register("AssistantSample1", () => BuildAssistantSample("AssistantSample1"));
+        SceneManager.Register("AssistantSample2", () => BuildAssistantSample("AssistantSample2"));
+        SceneManager.Register("TMP_DropdownSample", BuildDropdownSample);
         foreach (var m in typeof(GameManager).Assembly.GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                      .Where(m => m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute))))
             m.Invoke(null, null);
@@ -97,6 +100,13 @@ public static partial class Host
                 if (p.Length < 2 || !int.TryParse(p[1], out int n)) return "wait needs a frame count";
                 Engine.Run(n); return null;
             case "show": Show(); return null;
+            case "scene":
+                if (p.Length < 2 || new Scene(p[1]).buildIndex < 0) return "unknown scene " + (p.Length < 2 ? "" : p[1]);
+                SceneManager.LoadScene(p[1]); return null;
+            case "click":
+            case "select":
+            case "type":
+                return Ui(p);
             case "hold":
             case "release":
                 {
