@@ -40,6 +40,7 @@ public static partial class Host
         ("GamePlay", "MusicSelectButton", "OnMusicSelectButton"),
         ("GamePlay", "Move", null), ("GamePlay", "Fire", "OnFire"), ("GamePlay", "AutoFire", "OnAutoFire"),
         ("GamePlay", "Speed", "OnSpeed"), ("GamePlay", "RightStickMove", "OnRightStickMove"),
+        ("GamePlay", "Fire", "_SeceneExit"),
     };
     static System.Collections.Generic.List<InputAction> held = new System.Collections.Generic.List<InputAction>();
 
@@ -50,7 +51,8 @@ public static partial class Host
         if (Actions.FindActionMap("Command") == null)
         foreach (var (map, action, method) in Bindings)
         {
-            var a = (Actions.FindActionMap(map) ?? Actions.AddActionMap(map)).AddAction(action);
+            var am = Actions.FindActionMap(map) ?? Actions.AddActionMap(map);
+            var a = am.FindAction(action) ?? am.AddAction(action);
             a.started += c => Call(method, c, action);
             a.performed += c => Call(method, c, action);
             a.canceled += c => Call(method, c, action);
@@ -128,7 +130,7 @@ public static partial class Host
 
     public static void Show()
     {
-        Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
+        Console.WriteLine("scene: " + SceneManager.GetActiveScene().name + (Time.timeScale != 1f ? " (time scale " + Time.timeScale + ")" : ""));
         foreach (var t in UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>().Where(t => t.enabled))
             Console.WriteLine("  text " + t.name + ": " + t.text.Replace("\n", "\\n"));
         Console.WriteLine("  objects: " + string.Join(", ", Engine.AllObjects.Where(g => g.activeInHierarchy).GroupBy(g => g.name).Select(g => g.Key + " x" + g.Count())));
