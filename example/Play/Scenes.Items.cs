@@ -15,8 +15,7 @@ public static partial class Host
         Fill(Add<ScoreDisplay>("Score", canvas));
         var mult = Add<Animator>("ScoreMultipler", canvas).gameObject.AddComponent<UI_ScoreMultipler>();
         Set(mult, "_scoreThresholds", new[] { 100, 300, 600 });
-        Fill(Add<UI_CarnivalScoreInfo>("CarnivalScoreInfo", canvas));
-        Set(Object.FindObjectOfType<UI_CarnivalScoreInfo>(), "scoreThresholds", new[] { new ScoreThreshold { threshold = 1000000, image = new Sprite { name = "Carnival1M" } } });
+        Set(Fill(Add<UI_CarnivalScoreInfo>("CarnivalScoreInfo", canvas)), "scoreThresholds", new[] { new ScoreThreshold { threshold = 1000000, image = new Sprite { name = "Carnival1M" } } });
         Add<DisplayValue>("DisplayValue");
         Add<TMPro.TextMeshProUGUI>("GetMoreText", canvas).gameObject.AddComponent<TextRankErase>()._eraseRank = 3;
         var cutin = Add<UI_Cutin>("UI_Cutin", canvas);
@@ -32,7 +31,7 @@ public static partial class Host
         // Completion board, shown by the time-up panel; its clip calls _ResultMusic after 3 s.
         var board = Off(Add<GameCompletBoard>("GameCompletBoard", canvas));
         Fill(board);
-        // Time-up panel: its clip freezes nothing itself; at its end the events call _Finish, then _Destruction.
+        // Time-up panel, shown by the timer; at its clip's end the events call _Finish, then _Destruction.
         var panel = Off(Add<Animator>("TimeUpResult", canvas));
         panel.runtimeAnimatorController = Clips(("TimeUpResult", 4f));
         var tur = panel.gameObject.AddComponent<TimeUpResult>();
@@ -60,6 +59,9 @@ public static partial class Host
         treasure.AddComponent<Rigidbody2D>();
         treasure.AddComponent<Animator>().runtimeAnimatorController = Clips(("ITEM_Get", 0.5f));
         var it = Fill(treasure.AddComponent<ITEM_Treasure>());
+        // Its marker sits at the top edge under the treasure while the treasure is above the screen.
+        var koko = Make("ItemKoko", treasure.transform); koko.AddComponent<SpriteRenderer>();
+        var k = koko.AddComponent<ItemKoko>(); Set(k, "fixedY", 13f); Set(k, "_targetY", 14f); Set(k, "targetObject", treasure.transform);
         it._myScore = new[] { 1000, 2000, 4000, 8000, 16000, 32000, 64000, 100000 }; it._bonusName = "TREASURE";
         // The _Get clip's last frame calls addScore, then DeleteExplosion.
         if (!itemEventsHooked)
