@@ -72,6 +72,8 @@ public static partial class Host
     // The scene's PlayerInput calls the handler on the scripts; the ship's own move action gets the same stick.
     static void Call(string method, InputAction.CallbackContext c, string action)
     {
+        // A scene loaded by this press has its own PlayerInput, which never saw the press.
+        if (SceneManager.GetActiveScene().name != inputScene) return;
         if (action == "Move")
         {
             foreach (var pc in UnityEngine.Object.FindObjectsOfType<PlayerController>())
@@ -93,9 +95,11 @@ public static partial class Host
     }
 
     /// <summary>Runs one input line; returns an error text or null.</summary>
+    static string inputScene;
     public static string Command(string line)
     {
         var p = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        inputScene = SceneManager.GetActiveScene().name;
         switch (p[0])
         {
             case "wait":
@@ -129,6 +133,7 @@ public static partial class Host
                     if (!a.Press(Value(p, 1))) return "action map of " + p[0] + " is disabled";
                     Engine.Tick();
                     a.Release();
+                    inputScene = SceneManager.GetActiveScene().name;
                     Engine.Tick();
                     return null;
                 }
