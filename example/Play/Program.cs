@@ -150,7 +150,8 @@ public static partial class Host
         foreach (var t in UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>().Where(t => t.enabled))
             Console.WriteLine("  text " + t.name + ": " + t.text.Replace("\n", "\\n"));
         Console.WriteLine("  music: MusicManager x" + UnityEngine.Object.FindObjectsOfType<MusicManager>().Length + ", number " + MusicManager.instance?._bgmSelectNumber
-            + ", BGM [" + string.Join(", ", KanKikuchi.AudioManager.BGMManager.Instance.GetCurrentAudioNames()) + "]");
+            + ", hudson SE " + MusicManager.instance?._hudsonSE + ", BGM [" + string.Join(", ", KanKikuchi.AudioManager.BGMManager.Instance.GetCurrentAudioNames()) + "], sources ["
+            + string.Join(", ", UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying && a.clip != null).Select(a => a.clip.name + " at " + a.time.ToString("0.00"))) + "]");
         if (GameManager.instance != null) Console.WriteLine("  game: start " + GameManager.instance._gameStart + ", emitter lock " + GameManager.instance._enemyEmitterLock + ", score " + GameManager.instance._score);
         Console.WriteLine("  objects: " + string.Join(", ", Engine.AllObjects.Where(g => g.activeInHierarchy).GroupBy(g => g.name).Select(g => g.Key + " x" + g.Count())));
     }

@@ -50,6 +50,7 @@ public static partial class Host
                                                            ("Kukeiha Club Medley", "Arrenged Motoaki Furukawa", new[] { 2000, 5000 }) })
         {
             var medley = IntroPrefab("BGM_" + name.Replace(" ", ""), name, artist, 0, out loop);
+            Set(medley.GetComponent<MusicBoxBGMAssistant>(), "_hudsonSE", name.StartsWith("SOLDIER"));
             var sb = loop.AddComponent<BGM_SB>();
             Set(sb, "_scoreThresholds", thresholds);
             Set(sb, "_medlayBGM", new[] { 0, 1, 2 }.Select(i => Track(name.Replace(" ", "") + "_" + i, loop.transform, 60).gameObject).ToArray());
