@@ -11,6 +11,7 @@ public static class Program
 {
     public static int Main()
     {
+        Application.exit = Environment.Exit;
         Host.Start();
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -40,13 +41,14 @@ public static partial class Host
         ("GamePlay", "MusicSelectButton", "OnMusicSelectButton"),
         ("GamePlay", "Move", null), ("GamePlay", "Fire", "OnFire"), ("GamePlay", "AutoFire", "OnAutoFire"),
         ("GamePlay", "Speed", "OnSpeed"), ("GamePlay", "RightStickMove", "OnRightStickMove"),
+        ("GamePlay", "SceneReload", "_SeceneReload"), ("GamePlay", "TimeAdd", "_TimeAdd"),
     };
     static System.Collections.Generic.List<InputAction> held = new System.Collections.Generic.List<InputAction>();
 
     public static void Start()
     {
         Engine.Reset();
-        timeline.Clear(); held.Clear();
+        timeline.Clear(); held.Clear(); showLines.Clear();
         if (Actions.FindActionMap("Command") == null)
         foreach (var (map, action, method) in Bindings)
         {
@@ -126,11 +128,15 @@ public static partial class Host
                           && float.TryParse(p[i + 1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float y)
             ? new Vector2(x, y) : (object)1f;
 
+    /// <summary>Lines that builders add to `show` for state no text shows (positions, alphas), shown while their object is active.</summary>
+    static readonly System.Collections.Generic.List<(Component owner, Func<string> line)> showLines = new System.Collections.Generic.List<(Component, Func<string>)>();
     public static void Show()
     {
         Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
         foreach (var t in UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>().Where(t => t.enabled))
             Console.WriteLine("  text " + t.name + ": " + t.text.Replace("\n", "\\n"));
+        showLines.RemoveAll(l => !l.owner);
+        foreach (var l in showLines.Where(l => l.owner.gameObject.activeInHierarchy)) Console.WriteLine("  " + l.line());
         Console.WriteLine("  objects: " + string.Join(", ", Engine.AllObjects.Where(g => g.activeInHierarchy).GroupBy(g => g.name).Select(g => g.Key + " x" + g.Count())));
     }
 }

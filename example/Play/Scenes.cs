@@ -79,6 +79,7 @@ public static partial class Host
         var canvas = Make("Canvas").transform;
         var title = Add<TitleManager>("TitleManager");
         PlayerInputOn(title.gameObject);
+        title._gameQuitObject = BuildQuitScreen(canvas);
         Fill(title, 2);
         title._bgmNumber = 4; title._plModelNumber = 1;
         Set(title, "_pushStartTX", Add<TextMeshProUGUI>("PushStartTX", canvas).gameObject);

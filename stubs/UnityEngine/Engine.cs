@@ -59,6 +59,7 @@ namespace UnityEngine
         {
             if (building > 0 || !g.activeInHierarchy) return;
             foreach (var c in g.components.ToList()) if (c is MonoBehaviour mb && !mb.destroyed && g.activeInHierarchy) Wake(mb);
+            foreach (var ps in g.GetComponents<ParticleSystem>()) if (ps.playOnAwake) ps.Play();
             foreach (var ch in g.transform.children.ToList()) if (ch.gameObject.active) Activate(ch.gameObject);
         }
         internal static void Deactivate(GameObject g)

@@ -55,7 +55,9 @@ namespace UnityEngine
     public static class Application
     {
         public static int targetFrameRate { get; set; } = -1;
-        public static void Quit() { Console.WriteLine("Application.Quit"); Console.Out.Flush(); Environment.Exit(0); }
+        /// <summary>What Quit ends the program with: the start sets it to Environment.Exit; left unset (tests), Quit only prints.</summary>
+        public static Action<int> exit;
+        public static void Quit() { Console.WriteLine("Application.Quit"); Console.Out.Flush(); exit?.Invoke(0); }
     }
 
     public struct Resolution
@@ -69,7 +71,7 @@ namespace UnityEngine
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
         public static Resolution currentResolution => new Resolution { width = 1920, height = 1080 };
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; Console.WriteLine("[Screen] " + w + " x " + h + (full ? " full screen" : " windowed")); }
     }
 
     /// <summary>Kept in memory for the run.</summary>
@@ -151,7 +153,10 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         [NonSerialized] bool playing;
-        public bool playOnAwake = true;
+        [NonSerialized] float playedAt;
+        public bool playOnAwake = true, loop;
+        /// <summary>Seconds a play lasts unless it loops; then the system stops playing.</summary>
+        public float duration = 5f;
         public float simulationSpeed = 1f, startSize = 1f;
         public int maxParticles = 1000;
         public MainModule main => new MainModule(this);
@@ -163,9 +168,9 @@ namespace UnityEngine
             public float startSize { get => ps.startSize; set => ps.startSize = value; }
             public int maxParticles { get => ps.maxParticles; set => ps.maxParticles = value; }
         }
-        public bool isPlaying => playing;
-        public bool isStopped => !playing;
-        public void Play() => playing = true;
+        public bool isPlaying => playing && (loop || Time.time < playedAt + duration - 1e-5f);
+        public bool isStopped => !isPlaying;
+        public void Play() { playing = true; playedAt = Time.time; }
         public void Stop() => playing = false;
         public void Clear() { }
     }
