@@ -33,6 +33,7 @@ public static partial class Host
         sc._debugs = debugs;
         Set(sc, "_statusBoard", new[] { Make("StatusBoard1", canvas), Make("StatusBoard2", canvas) });
         Fill(sc);
+        ShowLine(sc, () => "score " + GameManager.instance._score + ", item multiple x" + GameManager.instance._itemMultiples);
 
         var cam = Camera.main.gameObject.AddComponent<CameraController>();
         cam.player = GameObject.Find("Player").transform;
