@@ -11,6 +11,7 @@ public static class Program
 {
     public static int Main()
     {
+        Application.exit = Environment.Exit;
         Host.Start();
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -41,13 +42,14 @@ public static partial class Host
         ("GamePlay", "Move", null), ("GamePlay", "Fire", "OnFire"), ("GamePlay", "AutoFire", "OnAutoFire"),
         ("GamePlay", "Speed", "OnSpeed"), ("GamePlay", "RightStickMove", "OnRightStickMove"),
         ("GamePlay", "Fire", "_SeceneExit"),
+        ("GamePlay", "SceneReload", "_SeceneReload"), ("GamePlay", "TimeAdd", "_TimeAdd"),
     };
     static System.Collections.Generic.List<InputAction> held = new System.Collections.Generic.List<InputAction>();
 
     public static void Start()
     {
         Engine.Reset();
-        timeline.Clear(); held.Clear(); clicks.Clear(); validators.Clear();
+        timeline.Clear(); held.Clear(); clicks.Clear(); validators.Clear(); showLines.Clear();
         if (Actions.FindActionMap("Command") == null)
         foreach (var (map, action, method) in Bindings)
         {
@@ -144,6 +146,8 @@ public static partial class Host
                           && float.TryParse(p[i + 1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float y)
             ? new Vector2(x, y) : (object)1f;
 
+    /// <summary>Lines that builders add to `show` for state no text shows (positions, alphas), shown while their object is active.</summary>
+    static readonly System.Collections.Generic.List<(Component owner, Func<string> line)> showLines = new System.Collections.Generic.List<(Component, Func<string>)>();
     public static void Show()
     {
         Console.WriteLine("scene: " + SceneManager.GetActiveScene().name + (Time.timeScale != 1f ? " (time scale " + Time.timeScale + ")" : ""));
@@ -153,6 +157,8 @@ public static partial class Host
             + ", hudson SE " + MusicManager.instance?._hudsonSE + ", BGM [" + string.Join(", ", KanKikuchi.AudioManager.BGMManager.Instance.GetCurrentAudioNames()) + "], sources ["
             + string.Join(", ", UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying && a.clip != null).Select(a => a.clip.name + " at " + a.time.ToString("0.00"))) + "]");
         if (GameManager.instance != null) Console.WriteLine("  game: start " + GameManager.instance._gameStart + ", emitter lock " + GameManager.instance._enemyEmitterLock + ", score " + GameManager.instance._score);
+        showLines.RemoveAll(l => !l.owner);
+        foreach (var l in showLines.Where(l => l.owner.gameObject.activeInHierarchy)) Console.WriteLine("  " + l.line());
         Console.WriteLine("  objects: " + string.Join(", ", Engine.AllObjects.Where(g => g.activeInHierarchy).GroupBy(g => g.name).Select(g => g.Key + " x" + g.Count())));
     }
 }

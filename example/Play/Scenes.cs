@@ -80,6 +80,7 @@ public static partial class Host
         PlayerInputOn(title.gameObject);
         var push = Add<TextMeshProUGUI>("PushStartTX", canvas); push.text = "PUSH START BUTTON";
         Set(title, "_pushStartTX", push.gameObject);
+        title._gameQuitObject = BuildQuitScreen(canvas);
         Fill(title, 2);
         title._bgmNumber = 4; title._plModelNumber = 1;
         title.gameObject.AddComponent<KonamiCommandChecker>();

@@ -60,6 +60,7 @@ namespace UnityEngine
             if (building > 0 || !g.activeInHierarchy) return;
             foreach (var c in g.components.ToList()) if (c is MonoBehaviour mb && !mb.destroyed && g.activeInHierarchy) Wake(mb);
                 else if (c is AudioSource a && a.playOnAwake && a.enabled && !a.isPlaying) a.Play();
+            foreach (var ps in g.GetComponents<ParticleSystem>()) if (ps.playOnAwake) ps.Play();
             foreach (var ch in g.transform.children.ToList()) if (ch.gameObject.active) Activate(ch.gameObject);
         }
         internal static void Deactivate(GameObject g)
