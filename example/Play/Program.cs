@@ -132,7 +132,6 @@ public static partial class Host
         foreach (var t in UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>().Where(t => t.enabled))
             Console.WriteLine("  text " + t.name + ": " + t.text.Replace("\n", "\\n"));
         var foes = UnityEngine.Object.FindObjectsOfType<EnemyHP>().Where(e => !e._noHitChara).Select(e => $"{e.name} HP{e._enemyHP} ({e.transform.position.x:0.#}, {e.transform.position.y:0.#})");
-        Console.WriteLine($"DBG {GameManager.instance._gameStart} {GameManager.instance._enemyEmitterLock} {GameManager.instance._gameRank} {UnityEngine.Object.FindObjectOfType<EN_Generator>()?.transform.childCount} {UnityEngine.Object.FindObjectOfType<EN_Generator>()?.waves?.Length} {GameManager.instance._gameEnd} {GameManager.instance._score}");
         if (foes.Any()) Console.WriteLine("  enemies: " + string.Join(", ", foes) + "; score " + GameManager.instance._score);
         Console.WriteLine("  objects: " + string.Join(", ", Engine.AllObjects.Where(g => g.activeInHierarchy).GroupBy(g => g.name).Select(g => g.Key + " x" + g.Count())));
     }

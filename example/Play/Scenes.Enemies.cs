@@ -123,9 +123,9 @@ public static partial class Host
         // An emitter of infinite targets that drift down through the ship's line of fire.
         var inf = Enemy("InfTarget", 5, exp, "InfObject", typeof(TestEnemy));
         inf.GetComponent<EnemyHP>()._infTarget = true;
-        inf.GetComponent<TestEnemy>().moveSpeed = 3;
+        inf.GetComponent<TestEnemy>().moveSpeed = 8;
         var em = Add<EN_TestEmitter>("EN_TestEmitter");
-        em.objectToSpawn = Prefab(inf); em.minX = -1; em.maxX = 1; em.spawnY = 16; em.spawnInterval = 8;
+        em.objectToSpawn = Prefab(inf); em.minX = -1; em.maxX = 1; em.spawnY = 16; em.spawnInterval = 12;
 
         // Animation events: a wave's clip spawns its enemies one by one and then marks them all out;
         // an explosion's clip plays its SE and then lets the enemy hide its other parts; the boss's
