@@ -159,6 +159,8 @@ public static partial class Host
         if (GameManager.instance != null) Console.WriteLine("  game: start " + GameManager.instance._gameStart + ", emitter lock " + GameManager.instance._enemyEmitterLock + ", score " + GameManager.instance._score);
         showLines.RemoveAll(l => !l.owner);
         foreach (var l in showLines.Where(l => l.owner.gameObject.activeInHierarchy)) Console.WriteLine("  " + l.line());
+        var foes = UnityEngine.Object.FindObjectsOfType<EnemyHP>().Where(e => !e._noHitChara).Select(e => $"{e.name} HP{e._enemyHP} ({e.transform.position.x:0.#}, {e.transform.position.y:0.#})");
+        if (foes.Any()) Console.WriteLine("  enemies: " + string.Join(", ", foes) + "; score " + GameManager.instance._score);
         Console.WriteLine("  objects: " + string.Join(", ", Engine.AllObjects.Where(g => g.activeInHierarchy).GroupBy(g => g.name).Select(g => g.Key + " x" + g.Count())));
     }
 }

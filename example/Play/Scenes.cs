@@ -63,7 +63,7 @@ public static partial class Host
     {
         if (GameManager.instance == null) Add<GameManager>("GameManager");
         var mm = Add<MusicManager>("MusicManager");
-        Fill(mm, 12);
+        Fill(mm, 25);
         MusicBoxOn(mm.gameObject);
         // The second GameManager on reload destroys itself in its Awake, as the scene would let it.
         if (GameManager.instance != null) Add<GameManager>("GameManager");
