@@ -33,7 +33,7 @@ public class EnemyTests
     [Fact]
     public void ShotsKillEnemiesAndTheBossUnlocksTheEmitter()
     {
-        var o = Run.Play(File.ReadAllLines("../../../../../example/Play/enemies.txt"));
+        var o = Run.Play(File.ReadAllLines("../../../../../example/Play/enemies.txt").Where(l => !l.StartsWith("#")).ToArray());
         Assert.Contains("[SE] SE/SFX0c-EnemyHit1", o);
         Assert.Contains("[SE] SE/SFX24-EnExp05", o);
         Assert.Contains("[SE] SE/SFX85-HitInfGra", o);
