@@ -6,14 +6,14 @@ using UnityEngine;
 
 public static partial class Host
 {
-    static AudioClip Clip(string name, float seconds) => AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
+    static AudioClip Sound(string name, float seconds) => AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
 
     /// <summary>A prefab that plays its intro on its AudioSource, then activates its loop object.</summary>
     static GameObject IntroPrefab(string name, string track, string artist, float intro, out GameObject loop)
     {
         var g = Make(name);
         var a = g.AddComponent<AudioSource>();
-        a.clip = intro > 0 ? Clip(name + "_Intro", intro) : null; a.playOnAwake = false;
+        a.clip = intro > 0 ? Sound(name + "_Intro", intro) : null; a.playOnAwake = false;
         var mb = g.AddComponent<MusicBoxBGMAssistant>();
         mb._musicNumber = track; mb._artistName = artist;
         loop = Make(name + "_Loop", g.transform);
@@ -24,7 +24,7 @@ public static partial class Host
     static BGMAssistant Track(string name, Transform parent, float seconds)
     {
         var a = Add<BGMAssistant>(name, parent);
-        a.AudioClip = Clip(name, seconds); a.IsAutoPlay = true;
+        a.AudioClip = Sound(name, seconds); a.IsAutoPlay = true;
         var or = a.gameObject.AddComponent<OR_BGMObject>();
         or.audioClip = a.AudioClip; or.loopPoint = seconds / 4;
         return a;
@@ -37,7 +37,7 @@ public static partial class Host
         // 1: intro, then a looping section on an AudioSource kept by LoopSoundScript.
         var star = IntroPrefab("BGM_AShootingStar", "A Shooting Star", "Motoaki Furukawa", 1, out var loop);
         var src = loop.AddComponent<AudioSource>();
-        src.clip = Clip("AShootingStar_Loop", 8); src.loop = true;
+        src.clip = Sound("AShootingStar_Loop", 8); src.loop = true;
         var ls = loop.AddComponent<LoopSoundScript>();
         ls.audioSource = src; ls.loopStartTime = 2; ls.loopEndTime = 4;
         // 2: intro on the AudioSource, loop by BGMAssistant.

@@ -17,7 +17,7 @@ public static partial class Host
     {
         Make("Main Camera", null, "MainCamera").AddComponent<Camera>();
         var bgm = Add<BGMAssistant>("BGMAssistant");
-        bgm.AudioClip = Clip(name + "_BGM", 30); bgm.IsAutoPlay = true;
+        bgm.AudioClip = Sound(name + "_BGM", 30); bgm.IsAutoPlay = true;
         var button = Add<AssistantSampleButton>("Button", Make("Canvas").transform);
         clicks[button.gameObject] = button.LoadScene;
     }

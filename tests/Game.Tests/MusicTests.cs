@@ -52,7 +52,7 @@ public class MusicTests
     [Theory]
     [InlineData(true, 3, true)]
     [InlineData(false, 3, true)]
-    [InlineData(true, 12, false)]
+    [InlineData(true, 25, false)]
     public void VoiceAndSystemSeStopTheEffectsAndPlayByIndex(bool voice, int index, bool plays)
     {
         Play(0);
