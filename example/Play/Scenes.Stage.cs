@@ -37,7 +37,7 @@ public static partial class Host
 
         var cam = Camera.main.gameObject.AddComponent<CameraController>();
         cam.player = GameObject.Find("Player").transform;
-        ShowLine(cam, () => "camera x " + F2(cam.transform.position.x));
+        ShowLine(cam, () => "camera x " + F2(cam.transform.position.x) + " (ship x " + F2(cam.player.position.x) + ")");
 
         // Backgrounds: the starfield, a looping and a creeping layer, a scrolling texture.
         var stars = Add<ParticleSystem>("BackGround_Star");
@@ -74,7 +74,7 @@ public static partial class Host
         var back = Add<MapControler>("MapControlerBack");
         back.moveSpeed = 2; back._backMove = true; back.startPosition = new Vector3(0, -10, 0); back.endPosition = new Vector3(0, -6, 0);
         Set(back, "_moveMaps", Make("MapBack", back.transform));
-        ShowLine(map, () => "map y " + F2(pieces.transform.position.y) + ", ground alphas " + string.Join("/", groundR.materials.Select(m => F2(m.color.a)))
+        ShowLine(map, () => "map y " + F2(pieces.transform.position.y) + ", ground alphas " + string.Join("/", groundR.materials.Select(m => F2(m.color.a))) + (ground.activeSelf ? "" : " (hidden)")
             + ", lava " + lava.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Map_SSLavaR") + ", warp " + warp.GetCurrentAnimatorStateInfo(0).IsName("GameComplete"));
 
         // Effects: a pulsing and a stepping alpha, a sprite sheet, a tumbling cube, particles that end.
