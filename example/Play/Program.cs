@@ -43,6 +43,7 @@ public static partial class Host
         ("GamePlay", "Speed", "OnSpeed"), ("GamePlay", "RightStickMove", "OnRightStickMove"),
         ("GamePlay", "Fire", "_SeceneExit"),
         ("GamePlay", "SceneReload", "_SeceneReload"), ("GamePlay", "TimeAdd", "_TimeAdd"),
+        ("GamePlay", "OpDirectL", "_OpDirectL"),
     };
     static System.Collections.Generic.List<InputAction> held = new System.Collections.Generic.List<InputAction>();
 
@@ -82,7 +83,8 @@ public static partial class Host
             {
                 var own = (InputAction)typeof(PlayerController).GetField("moveAction", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pc);
                 if (own == null) continue;
-                if (c.canceled) own.Release(); else own.Move(c.ReadValue<Vector2>());
+                // A released stick springs back through its centre (a last value inside the dead zone) before it cancels.
+                if (c.canceled) { own.Move(Vector2.zero); own.Release(); } else own.Move(c.ReadValue<Vector2>());
             }
             return;
         }
