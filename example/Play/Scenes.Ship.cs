@@ -55,10 +55,9 @@ public static partial class Host
         var tidus = Model("Tidus", typeof(TidusMove));
 
         var player = Make("Player", null, "Player");
-        player.transform.position = new Vector3(0, -8, 0);
         player.AddComponent<CircleCollider2D>().isTrigger = true;
         player.AddComponent<Animator>();
-        Set(Add<PlayerCharacter>("PlayerCharacter", player.transform), "_playerCharacter", new[] { vic, tidus });
+        Set(Add<PlayerCharacter>("PlayerCharacter", player.transform), "_playerCharacter", new[] { tidus, vic });
         var fire = Make("firePosition", player.transform);
         fire.transform.localPosition = new Vector3(0, 1, 0);
         var flash = Add<Animator>("MazzleFlash", player.transform);
