@@ -109,7 +109,7 @@ public static partial class Host
         Every(() => { if (sw && sw.gameObject.activeSelf && !wingOn) At(30, () => Invoke(sw, "Finish")); wingOn = sw && sw.gameObject.activeSelf; });
 
         var gm = GameManager.instance;
-        ShowLine(pc, () => $"ship ({F2(player.transform.position.x)}, {F2(player.transform.position.y)}), move lock {gm._playerMoveLock}, speed x{pc._speedMultiplier} level {gm._playerSpeed}, UI_NowSpeed {State(speed, "Speed0", "Speed1", "Speed2", "Speed3")}, wing {(wing.gameObject.activeSelf ? "on" : "off")}, flash {(flash.gameObject.activeSelf ? "on" : "off")}, shots active {Active(pool)}/20");
+        ShowLine(pc, () => $"ship ({F2(player.transform.position.x)}, {F2(player.transform.position.y)}), move lock {gm._playerMoveLock}, speed x{pc._speedMultiplier} level {gm._playerSpeed}, UI_NowSpeed {State(speed, "Speed0", "Speed1", "Speed2", "Speed3")}, wing {(wing.gameObject.activeSelf ? "on" : "off")}, flash {(flash.gameObject.activeSelf ? "on" : "off")}, shots active {Active(pool)}/20, hit effects {Engine.AllObjects.Count(g => g.activeInHierarchy && g.name == "HitEffect(Clone)")}");
         ShowLine(pc, () =>
         {
             var m = player.transform.GetChild(0).childCount > 0 ? player.transform.GetChild(0).GetChild(0) : null;
