@@ -106,6 +106,7 @@ public static partial class Host
         var canvas = Make("Canvas").transform;
         PlayerInputOn(Make("PlayerInput"));
         BuildShip(canvas);
+        BuildShield(canvas);
         BuildEnemies(canvas);
         BuildItems(canvas);
         BuildStage(canvas);
