@@ -15,18 +15,15 @@ public static partial class Host
         var pc = player.GetComponent<PlayerController>();
         object Field(object o, string f) => o.GetType().GetField(f, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
 
-        // The shield around the ship: both shield scripts sit on it and share its renderer, animator and collider.
+        // The shield around the ship. ShieldGaugeManager, the older shield that keeps its own gauge and
+        // text, is left out: beside Shield_Default both would fight over GameManager's gauge.
         var shield = Make("Shield", player.transform, "PlayerShield");
         shield.AddComponent<SpriteRenderer>().material = new Material { name = "PL_Shield" };
         var shieldAnim = shield.AddComponent<Animator>();
         shield.AddComponent<CircleCollider2D>().isTrigger = true;
         shield.GetComponent<CircleCollider2D>().radius = 1.5f;
         var sd = Fill(shield.AddComponent<Shield_Default>(), 1);
-        var sgm = shield.AddComponent<ShieldGaugeManager>();
-        sd._damagePoint = sgm._damagePoint = 1;
-        var shieldText = Add<TextMeshProUGUI>("ShieldText", canvas);
-        shieldText.enabled = false;
-        Set(sgm, "_shieldText", shieldText);
+        sd._damagePoint = 1;
 
         // Gauges and status lines on the canvas.
         var gaugeS = Add<Image>("GaugeS", canvas);
@@ -45,8 +42,9 @@ public static partial class Host
         Set(gsi, "text", info); Set(gsi, "_textA", "SHIELD SYSTEM DOWN"); Set(gsi, "_textB", "SHIELD SYSTEM ONLINE");
         info.gameObject.SetActive(false);
 
-        // The ship's damage effect (PlayerController's _damageHitEffect).
+        // The ship's damage effect (PlayerController's _damageHitEffect), saved inactive.
         var hit = (GameObject)Field(pc, "_damageHitEffect");
+        hit.SetActive(false);
         hit.AddComponent<Animator>();
         var dmg = hit.AddComponent<PLDamageEffects>();
 
@@ -78,7 +76,7 @@ public static partial class Host
                 broken = !broken;
                 info.gameObject.SetActive(true);
                 At(90, () => Invoke(gsi, "_SetActiveFalse"));
-                if (broken) At(360, () => { Invoke(sd, "_ShildRecover"); Invoke(sgm, "_ShildRecover"); });
+                if (broken) At(360, () => Invoke(sd, "_ShildRecover"));
             }
             if (hit.activeSelf && !effect) { effect = true; At(30, () => { Invoke(dmg, "_AnimationEnd"); effect = false; }); }
             if (GameManager.instance._playerDeath && !dead)
@@ -102,7 +100,7 @@ public static partial class Host
             var gm = GameManager.instance;
             var p = player.transform.position;
             return $"shield: gauge {gm._shieldGauge:0.00}{(gm._shieldBroken ? " BROKEN" : "")}, {colours.FirstOrDefault(c => c.Item2 == shield.GetComponent<Renderer>().material.color).Item1} x{shield.transform.localScale.x:0.##}"
-                + $", no-hit {(float)Field(sd, "noHitCounter"):0.##} s / {(float)Field(sgm, "noHitCounter"):0} frames, {states.FirstOrDefault(s => items.GetCurrentAnimatorStateInfo(0).IsName(s))}"
+                + $", no-hit {(float)Field(sd, "noHitCounter"):0.##} s, {states.FirstOrDefault(s => items.GetCurrentAnimatorStateInfo(0).IsName(s))}"
                 + $", GaugeS fill {gaugeS.fillAmount:0.00}, GaugeE fill {gaugeE.fillAmount:0.00}, ship ({p.x:0.#}, {p.y:0.#}){(gm._playerDeath ? " OUT" : "")}"
                 + (hit.activeSelf ? $", damage effect at {hit.transform.eulerAngles.z:0} deg" : "");
         }));
