@@ -20,8 +20,8 @@ public static partial class Host
         var shield = Make("Shield", player.transform, "PlayerShield");
         shield.AddComponent<SpriteRenderer>().material = new Material { name = "PL_Shield" };
         var shieldAnim = shield.AddComponent<Animator>();
-        shield.AddComponent<CircleCollider2D>().isTrigger = true;
-        shield.GetComponent<CircleCollider2D>().radius = 1.5f;
+        var col = shield.AddComponent<CircleCollider2D>();
+        col.isTrigger = true; col.radius = 1.5f;
         var sd = Fill(shield.AddComponent<Shield_Default>(), 1);
         sd._damagePoint = 1;
 
