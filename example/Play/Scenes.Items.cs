@@ -1,4 +1,5 @@
 // Scene_TestRoom: items, score and multiplier HUD, timer and result boards.
+using System.Linq;
 using UnityEngine;
 
 public static partial class Host
@@ -6,6 +7,8 @@ public static partial class Host
     static RuntimeAnimatorController Clips(params (string name, float length)[] clips) => new RuntimeAnimatorController
         { animationClips = System.Array.ConvertAll(clips, c => new AnimationClip { name = c.name, length = c.length }) };
     static T Off<T>(T c) where T : Component { c.gameObject.SetActive(false); return c; }
+    /// <summary>An inactive template that stands for a prefab; Engine.Prefab makes it one once built.</summary>
+    static GameObject Template(string name, Transform parent = null) { var g = Make(name, parent); g.SetActive(false); return g; }
     static bool itemEventsHooked;
 
     static void BuildItems(Transform canvas)
@@ -13,14 +16,25 @@ public static partial class Host
         Random.InitState(1); // repeatable runs
         GameObject.Find("Player").tag = "Player"; // the ship carries the Player tag that pickups test
         Fill(Add<ScoreDisplay>("Score", canvas));
-        var mult = Add<Animator>("ScoreMultipler", canvas).gameObject.AddComponent<UI_ScoreMultipler>();
-        Set(mult, "_scoreThresholds", new[] { 100, 300, 600 });
-        Set(Fill(Add<UI_CarnivalScoreInfo>("CarnivalScoreInfo", canvas)), "scoreThresholds", new[] { new ScoreThreshold { threshold = 1000000, image = new Sprite { name = "Carnival1M" } } });
-        Add<DisplayValue>("DisplayValue");
-        Add<TMPro.TextMeshProUGUI>("GetMoreText", canvas).gameObject.AddComponent<TextRankErase>()._eraseRank = 3;
+        var mult = Add<Animator>("ScoreMultipler", canvas);
+        Set(mult.gameObject.AddComponent<UI_ScoreMultipler>(), "_scoreThresholds", new[] { 100, 300, 600 });
+        var gm = GameManager.instance;
+        ShowLine(mult, () => "multiplier x" + gm._scoreMultipler + " (" + (mult.GetCurrentAnimatorStateInfo(0).IsName("UI_ScoreMultipler-" + gm._scoreMultipler) ? "UI_ScoreMultipler-" + gm._scoreMultipler : "no animation")
+            + "), experience " + gm._experiencePoints + ", shot down " + gm._airShootDown + ", rank " + gm._gameRank + ", bonus table " + gm._bonusTablePoints);
+        // Milestone cut-ins by score: text with its clip, and the image.
+        var info = Add<UI_CarnivalScoreInfo>("CarnivalScoreInfo", canvas);
+        var infoText = Add<Animator>("CarnivalText", info.transform); infoText.runtimeAnimatorController = Clips(("CarnivalText", 2f));
+        var infoImage = Add<UnityEngine.UI.Image>("CarnivalImage", info.transform);
+        Set(info, "_uiText", infoText.gameObject); Set(info, "_uiImage", infoImage);
+        Set(info, "scoreThresholds", new[] { 10000, 100000, 1000000 }.Select(s => new ScoreThreshold { threshold = s, image = new Sprite { name = "Carnival" + s } }).ToArray());
+        ShowLine(infoImage, () => "milestone image " + infoImage.sprite.name + (infoText.gameObject.activeSelf ? " with its text" : ""));
+        // Debug labels, drawn when the GUI draws (at `show`).
+        var dv = Add<DisplayValue>("DisplayValue");
+        ShowLine(dv, () => { GUI.labels.Clear(); Invoke(dv, "OnGUI"); return "GUI: " + string.Join(" | ", GUI.labels); });
+        // Two cut-ins shown in turn; the boss's bar raises _uICutin as it comes in.
         var cutin = Add<UI_Cutin>("UI_Cutin", canvas);
-        var cut = Add<Animator>("Cutin0", cutin.transform); cut.runtimeAnimatorController = Clips(("Cutin", 2f));
-        Set(cutin, "_cutIn", new[] { cut.gameObject });
+        Set(cutin, "_cutIn", Enumerable.Range(0, 2).Select(i => { var a = Add<Animator>("Cutin" + i, cutin.transform); a.runtimeAnimatorController = Clips(("Cutin" + i, 2f)); return a.gameObject; }).ToArray());
+        ShowLine(cutin, () => "cut-ins shown: " + string.Join(", ", cutin.GetComponentsInChildren<Animator>().Select(a => a.name)));
 
         // The bonus banner; its clip's last frame calls _OffBonusTexts.
         var bonus = Add<Animator>("BonusText", canvas);
@@ -39,31 +53,60 @@ public static partial class Host
         Fill(tur);
         panel.clipEnded += (a, s) => { Invoke(tur, "_Finish"); Invoke(tur, "_Destruction"); At(180, () => Invoke(board, "_ResultMusic")); };
         var timer = Add<Timer_CountDown>("Timer", canvas);
-        timer._countDownGame = false; // the run is timed upward toward the total time
+        timer._countDownGame = false; // the race clock counts up toward the total time
         Set(timer, "resaltObject", panel.gameObject);
         Fill(timer);
 
-        // Pickups on the field: a soda bar sinking onto the ship's column, and two treasures.
+        // A soda bar sinking onto the ship's column.
         var soda = Make("SodaBar");
         soda.transform.position = new Vector3(0, 14, 0);
         soda.AddComponent<SpriteRenderer>(); soda.AddComponent<CircleCollider2D>().isTrigger = true;
         soda.AddComponent<SodaBar>().speed = -4f;
-        Treasure(-11, 8); Treasure(-16, 0);
+
+        // Treasure boxes, spawned by spawners as they come into view: a box shot down bursts (its
+        // two explosions each launch a treasure) and pays experience; one left alone times out.
+        var treasure = Treasure();
+        var exp = Template("TreasurBoxExplosion");
+        exp.AddComponent<Animator>().runtimeAnimatorController = Clips(("EF_TreasurBox", 0.5f));
+        var ef = exp.AddComponent<EF_ExpToParentDeactivate>(); Set(ef, "_spownObjectsBool", true); ef._spownObjects = treasure;
+        Engine.Prefab(exp);
+        Box(exp, new Vector2(0, 0), new Vector2(4, 4), 8);
+        Box(exp, new Vector2(-8, -8), new Vector2(6, 6), 16);
+        Box(exp, new Vector2(12, 12), new Vector2(12, 12), 8);
+        ShowLine(timer, () => "boxes: " + string.Join(", ", Object.FindObjectsOfType<TreasurBox>().Select(b => $"({b.transform.position.x:0.#}, {b.transform.position.y:0.#}) HP{b.GetComponent<EnemyHP>()._enemyHP}"))
+            + "; treasures: " + string.Join(", ", Object.FindObjectsOfType<ITEM_Treasure>().Select(t => $"({t.transform.position.x:0.#}, {t.transform.position.y:0.#})"))
+            + "; markers shown: " + Object.FindObjectsOfType<ItemKoko>().Count(k => k.GetComponent<SpriteRenderer>().enabled));
     }
 
-    static void Treasure(float x, float y)
+    static void Box(GameObject explosion, Vector2 xRange, Vector2 yRange, float timer)
     {
-        var treasure = Make("ITEM_Treasure");
-        treasure.transform.position = new Vector3(x, y, 0);
+        var box = Template("TreasurBox");
+        box.AddComponent<SpriteRenderer>(); box.AddComponent<BoxCollider2D>().isTrigger = true;
+        var hp = box.AddComponent<EnemyHP>();
+        hp._enemyHP = 5; hp.explosionPrefab = explosion; Set(hp, "_experience", 150);
+        var tb = box.AddComponent<TreasurBox>();
+        Set(tb, "randomXRange", xRange); Set(tb, "randomYRange", yRange); Set(tb, "_boxTimer", timer);
+        Engine.Prefab(box);
+        Add<EnemySpawner>("EnemySpawner").enemyPrefab = box;
+    }
+
+    static GameObject Treasure()
+    {
+        var treasure = Template("ITEM_Treasure");
         treasure.AddComponent<SpriteRenderer>(); treasure.AddComponent<CircleCollider2D>().isTrigger = true;
         treasure.AddComponent<Rigidbody2D>();
-        treasure.AddComponent<Animator>().runtimeAnimatorController = Clips(("ITEM_Get", 0.5f));
-        var it = Fill(treasure.AddComponent<ITEM_Treasure>());
+        treasure.AddComponent<Animator>().runtimeAnimatorController = Clips(("ITEM_Treasure", 1f), ("ITEM_Get", 0.5f));
+        var it = treasure.AddComponent<ITEM_Treasure>();
+        it._myScore = new[] { 1000, 2000, 4000, 8000, 16000, 32000, 64000, 100000 }; it._bonusName = "TREASURE";
+        // "GET MORE!" rides on the treasure unless the rank has reached 3.
+        var more = Add<TMPro.TextMeshPro>("getMore", treasure.transform); more.text = "GET MORE!";
+        more.gameObject.AddComponent<TextRankErase>()._eraseRank = 3;
+        it._getMore = more.gameObject;
         // Its marker sits at the top edge under the treasure while the treasure is above the screen.
         var koko = Make("ItemKoko", treasure.transform); koko.AddComponent<SpriteRenderer>();
         var k = koko.AddComponent<ItemKoko>(); Set(k, "fixedY", 13f); Set(k, "_targetY", 14f); Set(k, "targetObject", treasure.transform);
-        it._myScore = new[] { 1000, 2000, 4000, 8000, 16000, 32000, 64000, 100000 }; it._bonusName = "TREASURE";
-        // The _Get clip's last frame calls addScore, then DeleteExplosion.
+        Engine.Prefab(treasure);
+        // _Get moves the animator to ITEM_Get; that clip's last frame calls addScore, then DeleteExplosion.
         if (!itemEventsHooked)
         {
             itemEventsHooked = true;
@@ -72,9 +115,12 @@ public static partial class Host
                 foreach (var t in Object.FindObjectsOfType<ITEM_Treasure>())
                 {
                     var a = t.GetComponent<Animator>();
-                    if (a.GetBool("_Get") && a.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1) { Invoke(t, "addScore"); Invoke(t, "DeleteExplosion"); }
+                    if (!a.GetBool("_Get")) continue;
+                    if (!a.GetCurrentAnimatorStateInfo(0).IsName("ITEM_Get")) a.Play("ITEM_Get");
+                    else if (a.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1) { Invoke(t, "addScore"); Invoke(t, "DeleteExplosion"); }
                 }
             };
         }
+        return treasure;
     }
 }

@@ -86,7 +86,9 @@ namespace UnityEngine
 
     public static class GUI
     {
-        public static void Label(Rect position, string text) { }
+        /// <summary>The label texts drawn so far (the host clears it before a GUI pass).</summary>
+        public static readonly List<string> labels = new List<string>();
+        public static void Label(Rect position, string text) => labels.Add(text);
     }
 
     public class Texture : Object { public int width, height; }
