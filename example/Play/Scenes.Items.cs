@@ -61,7 +61,7 @@ public static partial class Host
         var soda = Make("SodaBar");
         soda.transform.position = new Vector3(0, 14, 0);
         soda.AddComponent<SpriteRenderer>(); soda.AddComponent<CircleCollider2D>().isTrigger = true;
-        soda.AddComponent<SodaBar>().speed = -4f;
+        soda.AddComponent<SodaBar>().speed = -2f;
 
         // Treasure boxes, spawned by spawners as they come into view: a box shot down bursts (its
         // two explosions each launch a treasure) and pays experience; one left alone times out.
@@ -70,9 +70,9 @@ public static partial class Host
         exp.AddComponent<Animator>().runtimeAnimatorController = Clips(("EF_TreasurBox", 0.5f));
         var ef = exp.AddComponent<EF_ExpToParentDeactivate>(); Set(ef, "_spownObjectsBool", true); ef._spownObjects = treasure;
         Engine.Prefab(exp);
-        Box(exp, new Vector2(0, 0), new Vector2(4, 4), 8);
-        Box(exp, new Vector2(-8, -8), new Vector2(6, 6), 16);
-        Box(exp, new Vector2(12, 12), new Vector2(12, 12), 8);
+        Box(exp, new Vector2(-8, -8), new Vector2(4, 4), 12);
+        Box(exp, new Vector2(8, 8), new Vector2(6, 6), 20);
+        Box(exp, new Vector2(14, 14), new Vector2(12, 12), 8);
         ShowLine(timer, () => "boxes: " + string.Join(", ", Object.FindObjectsOfType<TreasurBox>().Select(b => $"({b.transform.position.x:0.#}, {b.transform.position.y:0.#}) HP{b.GetComponent<EnemyHP>()._enemyHP}"))
             + "; treasures: " + string.Join(", ", Object.FindObjectsOfType<ITEM_Treasure>().Select(t => $"({t.transform.position.x:0.#}, {t.transform.position.y:0.#})"))
             + "; markers shown: " + Object.FindObjectsOfType<ItemKoko>().Count(k => k.GetComponent<SpriteRenderer>().enabled));

@@ -71,6 +71,7 @@ namespace UnityEngine
                     coroutines.ForEach(r => { if (r.owner == mb) r.stopped = true; });
                     if (mb.enabled) Send(mb, "OnDisable");
                 }
+                else if (c is Animator an) an.ResetState();
             foreach (var ch in g.transform.children.ToList()) if (ch.gameObject.active) Deactivate(ch.gameObject);
         }
 

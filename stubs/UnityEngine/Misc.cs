@@ -227,6 +227,8 @@ namespace UnityEngine
             time += (updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime) * speed;
             if (len > 0 && before < len && time >= len) clipEnded?.Invoke(this, s);
         }
+        /// <summary>Back to the default state at its start, as an Animator is when its object is deactivated.</summary>
+        internal void ResetState() { state = null; time = 0; }
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { Hook(); state = stateName; time = normalizedTime * Length(stateName); }
         public bool IsInTransition(int layer) => false;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { Hook(); return new AnimatorStateInfo { state = Current, time = time, len = Length(Current) }; }

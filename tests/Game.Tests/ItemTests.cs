@@ -1,4 +1,5 @@
 // Items, score HUD, timer and result boards, through the start's Scene_TestRoom and its input.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -8,29 +9,46 @@ public class ItemTests
     static string Play(params string[] more) => Run.Play(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(Begin, more)));
     static GameManager GM => GameManager.instance;
 
-    [Fact]
-    public void SodaBarAndTreasurePickedUpShowTheBonusBannerAndTheOtherTreasureIsLost()
+    // items.txt up to (and with) its n-th show.
+    static string Items(int shows)
     {
-        var before = Play("wait 150", "show");
-        Assert.Contains("text scoreText: 00\n", before.Replace("\r", ""));
-        Assert.Contains("text scoreTextBack: 000000000", before);
-        var after = Play("wait 300", "show");
-        Assert.Equal(1, GM._itemMultiples);
-        Assert.Contains("[Audio] MusicManager: systemSEList5", after);
-        Assert.Contains("text bonusName: TREASURE", after);
-        Assert.Contains("text bonusPoints: 1000<size=24> pts</size>", after);
-        Assert.Null(Object.FindObjectOfType<ITEM_Treasure>());
-        Assert.Equal(0, GM._bonusTablePoints); // one step up for the catch, two down for the loss, clamped
+        var lines = System.IO.File.ReadAllLines("../../../../../example/Play/items.txt").Where(l => !l.StartsWith("#")).ToList();
+        int i = -1; for (int n = 0; n < shows; n++) i = lines.IndexOf("show", i + 1);
+        return Run.Play(lines.Take(i + 1).ToArray());
     }
 
     [Fact]
-    public void ScoreLabelsShowTwoAndNineDigitsOfTheClampedScore()
+    public void ShotBoxesLaunchTreasuresOneCaughtWithTheBannerOneLostSodaBarPickedUpAndABoxTimesOut()
     {
-        Play("wait 300");
+        var o = Items(7);
+        Assert.Contains("text getMore: GET MORE!", o);                   // first treasures at rank 1
+        Assert.Contains("markers shown: 2", o);
+        Assert.Contains("[Audio] MusicManager: systemSEList1", o);         // soda bar
+        Assert.Equal(1, GM._itemMultiples);
+        Assert.Contains("text bonusName: TREASURE", o);
+        Assert.Contains("text bonusPoints: 1000<size=24> pts</size>", o);
+        Assert.Contains("bonus table 1", o);                               // caught: one step up
+        Assert.Equal(0, GM._bonusTablePoints);                             // lost: two down, clamped
+        Assert.Empty(Object.FindObjectsOfType<TreasurBox>());              // second shot, third timed out
+        Assert.Equal(2, GM._airShootDown);
+        Assert.DoesNotContain(Object.FindObjectsOfType<TMPro.TMP_Text>(), t => t.name == "getMore"); // rank 4: erased
+    }
+
+    [Fact]
+    public void ScoreLabelsMultiplierMilestoneCutinAndDebugLabelsFollowThePlay()
+    {
+        var o = Items(10);
+        Assert.Contains("text scoreText: 00\n", o.Replace("\r", ""));
+        Assert.Contains("text scoreTextBack: 000000000", o);
+        Assert.Contains("text scoreTextBack: 000000140", o);               // box shot: hits and the kill
+        Assert.Contains("multiplier x2 (UI_ScoreMultipler-2), experience 150", o);
+        Assert.Contains("multiplier x3 (UI_ScoreMultipler-3), experience 300", o);
+        Assert.Contains("cut-ins shown: Cutin0", o);                       // the boss's bar raised _uICutin
+        Assert.Contains("milestone image Carnival10000", o);
+        Assert.Contains("GUI: Experience Points: 300 | (600 and 1200 over OPShot Level up) | Air Shoot Down: " + GM._airShootDown, o);
         var d = Object.FindObjectOfType<ScoreDisplay>();
-        Assert.Equal(GM._score.ToString("00"), d.scoreText.text);
-        Assert.Equal(GM._score.ToString("000000000"), d.scoreTextBack.text);
-        Assert.True(GM._score > 1000);
+        Assert.Equal(int.Parse(d.scoreTextBack.text).ToString("00"), d.scoreText.text);
+        Assert.True(int.Parse(d.scoreText.text) > 10000);
     }
 
     [Fact]
@@ -92,6 +110,21 @@ public class ItemTests
         Host.Command("wait 5");
         Assert.Equal(3, GM._scoreMultipler);
         Assert.True(Object.FindObjectOfType<UI_ScoreMultipler>().GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("UI_ScoreMultipler-3"));
+    }
+
+    [Fact]
+    public void CutinsPlayInTurnAndWrapToTheFirst()
+    {
+        Play("wait 60");
+        var shown = new System.Collections.Generic.List<string>();
+        for (int i = 0; i < 3; i++)
+        {
+            GM._uICutin = true;
+            Host.Command("wait 1");
+            shown.Add(Object.FindObjectOfType<UI_Cutin>().GetComponentsInChildren<Animator>().Single().name);
+            Host.Command("wait 130");                                      // past the 2 s clip
+        }
+        Assert.Equal(new[] { "Cutin0", "Cutin1", "Cutin0" }, shown);
     }
 
     [Fact]
