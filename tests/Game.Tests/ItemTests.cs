@@ -6,7 +6,7 @@ using Xunit;
 public class ItemTests
 {
     static readonly string[] Begin = { "wait 2", "Command/ButtonSubmit", "wait 10", "GamePlay/ButtonSubmit" };
-    static string Play(params string[] more) => Run.Play(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(Begin, more)));
+    static string Play(params string[] more) => Run.Play(Begin.Concat(more).ToArray());
     static GameManager GM => GameManager.instance;
 
     // items.txt up to (and with) its n-th show.
