@@ -86,7 +86,9 @@ namespace UnityEngine
 
     public static class GUI
     {
-        public static void Label(Rect position, string text) { }
+        /// <summary>The label texts drawn so far (the host clears it before a GUI pass).</summary>
+        public static readonly List<string> labels = new List<string>();
+        public static void Label(Rect position, string text) => labels.Add(text);
     }
 
     public class Texture : Object { public int width, height; }
@@ -225,6 +227,8 @@ namespace UnityEngine
             time += (updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime) * speed;
             if (len > 0 && before < len && time >= len) clipEnded?.Invoke(this, s);
         }
+        /// <summary>Back to the default state at its start, as an Animator is when its object is deactivated.</summary>
+        internal void ResetState() { state = null; time = 0; }
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { Hook(); state = stateName; time = normalizedTime * Length(stateName); }
         public bool IsInTransition(int layer) => false;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { Hook(); return new AnimatorStateInfo { state = Current, time = time, len = Length(Current) }; }
