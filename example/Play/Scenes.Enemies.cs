@@ -154,11 +154,11 @@ public static partial class Host
         });
         // The clips that move their object (their position curves), and the other kinds' poses in `show`.
         Every(() => { foreach (var a in Object.FindObjectsOfType<Animator>()) foreach (var c in curves) if (a.GetCurrentAnimatorStateInfo(0).IsName(c.Key)) a.transform.localPosition += c.Value * Time.deltaTime; });
-        showLines.Add((gen, () => "kinds: " + string.Join(", ", Object.FindObjectsOfType<MonoBehaviour>().Where(m => posed.Contains(m.GetType())).Select(m =>
-            $"{m.name} rot ({m.transform.eulerAngles.x:0} {m.transform.eulerAngles.y:0} {m.transform.eulerAngles.z:0}){(m.transform.lossyScale.x < 0 ? " flipped" : "")}{(m.GetComponent<SpriteRenderer>()?.sprite is Sprite sp ? " sprite " + sp.name : "")}"))));
+        showLines.Add((gen, () => $"player at {GameManager.instance._PlayerPosition}; shots in use {ObjectPooledCtrl.Instance?.listOfPooledObjects.Count(o => o.activeSelf)}/{ObjectPooledCtrl.Instance?.bulletCount}; kinds: " + string.Join(", ", Object.FindObjectsOfType<MonoBehaviour>().Where(m => posed.Contains(m.GetType())).Select(m =>
+            $"{m.name} at ({m.transform.position.x:0.#}, {m.transform.position.y:0.#}) rot ({m.transform.eulerAngles.x:0} {m.transform.eulerAngles.y:0} {m.transform.eulerAngles.z:0}){(m.transform.lossyScale.x < 0 ? " flipped" : "")}{(m.GetComponent<SpriteRenderer>()?.sprite is Sprite sp ? " sprite " + sp.name : "")}"))));
     }
 
-    static readonly Type[] posed = { typeof(Zako001), typeof(BaculaMove), typeof(HomingMissile), typeof(SsGngSkelton), typeof(SsGngDelaira), typeof(EN_Mid0005KaoChange), typeof(Wave011) };
+    static readonly Type[] posed = { typeof(Zako001), typeof(BaculaMove), typeof(HomingMissile), typeof(SsGngSkelton), typeof(SsGngDelaira), typeof(EN_Mid0005KaoChange), typeof(Wave011), typeof(Spcl998_model) };
     /// <summary>Clips whose position curve moves their object: state name and local velocity.</summary>
     static readonly Dictionary<string, Vector3> curves = new Dictionary<string, Vector3> {
         ["Down"] = new Vector3(0, -4), ["DownL"] = new Vector3(3, -4), ["DownR"] = new Vector3(-3, -4), ["EN_Zako0021"] = new Vector3(5, -5),
@@ -208,7 +208,7 @@ public static partial class Host
         Set(z0a.GetComponent<Zako000a>(), "speed", 6f);
         var z1d = E("Zako001d", 2, typeof(Zako001d));
         z1d.AddComponent<Rigidbody2D>().gravityScale = 0;
-        Set(z1d.GetComponent<Zako001d>(), "_speedX", 8f);
+        Set(z1d.GetComponent<Zako001d>(), "_speedX", 8f); Set(z1d.GetComponent<Zako001d>(), "threshold", 4f);
         z1d.GetComponent<Zako001d>().prefabToSpawn = kaki; z1d.GetComponent<Zako001d>().spawnLocation = z1d;
         var z1c = Move(E("Zako001c", 3, typeof(Zako001c), typeof(Zako001a), typeof(EN_MoveOnAnimation)), "DownL", "DownR");
         z1c.GetComponent<Zako001c>().prefabToSpawn = straight; z1c.GetComponent<Zako001c>().spawnLocation = z1c;
