@@ -253,7 +253,7 @@ public static partial class Host
             sp.enemyPrefab = kinds[i];
         }
 
-        // EN_Mid0001 firing homing missiles; its fall opens its two wings and closes its hatch.
+        // EN_Mid0001 firing homing missiles; shot down, it opens its two wings and closes its hatch.
         var mid = Make("Wave_Mid0001");
         mid.AddComponent<EN_DestroyInactive>();
         var m1 = Move(Gun(E("EN_Mid0001", 6, typeof(EN_Mid0001)), missile, false), "EN_Mid0001");

@@ -18,29 +18,70 @@ public class EnemyTests
         return g.AddComponent<CircleCollider2D>();
     }
 
-    [Fact]
-    public void WavesComeMoveAndFire()
+    // enemies.txt through the start, once; `show` outputs split apart (each begins with the scene line).
+    static string played;
+    static string Played() => played ??= Run.Play(File.ReadAllLines("../../../../../example/Play/enemies.txt").Where(l => !l.StartsWith("#")).ToArray());
+    static string[] Shows() => Played().Split("scene: ");
+    static void InOrder(string o, params string[] parts)
     {
-        Run.Play(Start);
-        var y0 = Foes("Zako000").Select(e => e.transform.position.y).ToArray();
-        Run.Play(Start.Concat(new[] { "wait 30" }).ToArray());
-        Assert.True(Foes("Zako000").Length > y0.Length && Foes("Zako000")[0].transform.position.y < y0[0]);
-        Run.Play(Start.Concat(new[] { "wait 900" }).ToArray());
-        Assert.NotEmpty(Foes("Snake"));
-        Assert.NotEmpty(Object.FindObjectsOfType<ENBullet000>());
+        int at = 0;
+        foreach (var p in parts) { at = o.IndexOf(p, at); Assert.True(at >= 0, p); }
     }
 
     [Fact]
-    public void ShotsKillEnemiesAndTheBossUnlocksTheEmitter()
+    public void WavesAndSpawnersComeOneAfterAnother()
     {
-        var o = Run.Play(File.ReadAllLines("../../../../../example/Play/enemies.txt").Where(l => !l.StartsWith("#")).ToArray());
+        var s = Shows();
+        Assert.Contains("Zako000(Clone) HP2 (-6, 13)", s[1]);
+        Assert.Contains("Zako000(Clone) HP2 (-6, 10)", s[2]);            // moving down
+        Assert.Contains("emitter lock True", s[4]);                        // second emitter past score 2000
+        InOrder(Played(), "Wave_Snake(Clone)", "Wave_Mix(Clone)", "EnemySpawner2 x1", "EN_Zako0003(Clone) x2", "Big000_BigCore(Clone)", "Wave_Mid0001(Clone)");
+        Assert.DoesNotContain("Wave011(Clone)", s[15]);                    // its spawners left the view: removed
+        Assert.DoesNotContain("EN_Zako0006(Clone) x", Played());           // not acting at rank 100 or less
+    }
+
+    [Fact]
+    public void KindsAndMidBossesMove()
+    {
+        var o = Played();
+        InOrder(o, "[SE] SE/SFX32-Gattai", "Surazal0 HP16", "[SE] SE/SFX32-Gattai", "Surazal0 HP32", "Surazal0 HP0");
+        InOrder(o, "Zako000a(Clone) at (-8, 9.7) rot (0 73 0)", "Zako000a(Clone) at (-4.7, 7) rot (0 33 0)");
+        InOrder(o, "Spcl998_model(Clone) at (-0.7, 5.4)", "Spcl998_model(Clone) at (-0.7, 45.3)");
+        InOrder(o, "SsGngSkelton(Clone) at (5.2, 10.3) rot (0 0 0) sprite sprites0", "SsGngSkelton(Clone) at (-0.8, 2.3) rot (0 0 0) sprite sprites3");
+        InOrder(o, "SsGngDelaira HP12", "SsGngDelaira at (2.8, -0.3) rot (0 0 0) sprite sprites4", "Wave011(Clone) at (0, -12) rot (0 0 0) flipped");
+        InOrder(o, "EN_Mid0001 HP6", "EN_Mid0001 HP0 (0, 9.6), EN_Mid0001_Wing HP2 (3.8, 9.7)", "EN_Mid0001_Wing HP0");
+    }
+
+    [Fact]
+    public void EnemyBulletsFly()
+    {
+        var s = Shows();
+        Assert.Contains("EnemyBullet(Clone) x3", s[7]);
+        Assert.Contains("Kakinotane(Clone) x3", s[8]);
+        Assert.Contains("NoRatateBullet(Clone) x3", s[8]);
+        Assert.Contains("HomingMissile(Clone) at (0, -6.4) rot (0 0 180)", s[18]);
+    }
+
+    [Fact]
+    public void ShotsKillEnemiesWithExplosionSEAndScore()
+    {
+        var o = Played();
         Assert.Contains("[SE] SE/SFX0c-EnemyHit1", o);
         Assert.Contains("[SE] SE/SFX24-EnExp05", o);
         Assert.Contains("[SE] SE/SFX85-HitInfGra", o);
-        Assert.Contains("Bar HP", o);
-        Assert.Contains("systemSEList11", o);
-        Assert.False(GameManager.instance._enemyEmitterLock);
-        Assert.True(GameManager.instance._score >= 100 + 300);
+        Assert.Contains("Bacula(Clone) HP1 (-1.8, 1)", o);                // infinite: hit, HP kept
+        Assert.Contains("Explosion(Clone) x4", Shows()[6]);
+        Assert.Contains("score 1750", Shows()[3]);
+    }
+
+    [Fact]
+    public void BossBarStepsDownAndItsEndUnlocksTheEmitter()
+    {
+        var s = Shows();
+        Assert.Contains("emitter lock True, score 8360", s[14]);
+        InOrder(s[15] + s[16], "Bar HP2 (0.2, 7); score 9080", "Bar HP0 (0, 7); score 9410", "BarEffect(Clone) x3");
+        Assert.Contains("emitter lock False", s[17]);
+        Assert.Contains("EN_Mid0001 HP6", s[17]);
     }
 
     [Fact]
@@ -86,6 +127,7 @@ public class EnemyTests
     [Fact]
     public void PoolHandsOutCopiesUntilAllInUse()
     {
+        Assert.Contains("shots in use 20/20", Shows().Last());
         Run.Play(Start);
         var pool = ObjectPoolCtrl.Instance;
         for (int i = 0; i < 4; i++) pool.GetObjectFromPool(1).SetActive(true);
