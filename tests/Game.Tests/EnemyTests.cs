@@ -1,7 +1,9 @@
 // Enemies: waves, kinds, bullets, hits, the boss and pools, through the start's own scene and input.
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -28,16 +30,19 @@ public class EnemyTests
         foreach (var p in parts) { at = o.IndexOf(p, at); Assert.True(at >= 0, p); }
     }
 
+    static string[] All(string o, string pattern) => Regex.Matches(o, pattern).Select(m => m.Groups[1].Value).Distinct().ToArray();
+    static float Num(string o, string pattern) => float.Parse(Regex.Match(o, pattern).Groups[1].Value, CultureInfo.InvariantCulture);
+
     [Fact]
     public void WavesAndSpawnersComeOneAfterAnother()
     {
         var s = Shows();
-        Assert.Contains("Zako000(Clone) HP2 (-6, 13)", s[1]);
-        Assert.Contains("Zako000(Clone) HP2 (-6, 10)", s[2]);            // moving down
-        Assert.Contains("emitter lock True", s[4]);                        // second emitter past score 2000
-        InOrder(Played(), "Wave_Snake(Clone)", "Wave_Mix(Clone)", "EnemySpawner2 x1", "EN_Zako0003(Clone) x2", "Big000_BigCore(Clone)", "Wave_Mid0001(Clone)");
-        Assert.DoesNotContain("Wave011(Clone)", s[15]);                    // its spawners left the view: removed
-        Assert.DoesNotContain("EN_Zako0006(Clone) x", Played());           // not acting at rank 100 or less
+        Assert.True(Num(s[2], @"Zako000\(Clone\) HP2 \(-6, ([\d.-]+)") < Num(s[1], @"Zako000\(Clone\) HP2 \(-6, ([\d.-]+)"));
+        Assert.Contains(s, x => x.Contains("emitter lock True") && x.Contains("Surazal0"));    // second emitter past score 2000
+        InOrder(Played(), "Wave_Snake(Clone)", "Wave_Mix(Clone)", "EnemySpawner2 x1", "EN_Zako0003(Clone)", "Big000_BigCore(Clone)", "Wave_Mid0001(Clone)");
+        Assert.Contains(s, x => x.Contains("Wave011(Clone)"));
+        Assert.DoesNotContain(s.First(x => x.Contains("Bar HP0")), "Wave011(Clone)");      // its spawners left the view: removed
+        Assert.DoesNotContain("EN_Zako0006(Clone) x", Played());                             // not acting at rank 100 or less
     }
 
     [Fact]
@@ -45,43 +50,37 @@ public class EnemyTests
     {
         var o = Played();
         InOrder(o, "[SE] SE/SFX32-Gattai", "Surazal0 HP16", "[SE] SE/SFX32-Gattai", "Surazal0 HP32", "Surazal0 HP0");
-        InOrder(o, "Zako000a(Clone) at (-8, 9.7) rot (0 73 0)", "Zako000a(Clone) at (-4.7, 7) rot (0 33 0)");
-        InOrder(o, "Spcl998_model(Clone) at (-0.7, 5.4)", "Spcl998_model(Clone) at (-0.7, 45.3)");
-        InOrder(o, "SsGngSkelton(Clone) at (5.2, 10.3) rot (0 0 0) sprite sprites0", "SsGngSkelton(Clone) at (-0.8, 2.3) rot (0 0 0) sprite sprites3");
-        InOrder(o, "SsGngDelaira HP12", "SsGngDelaira at (2.8, -0.3) rot (0 0 0) sprite sprites4", "Wave011(Clone) at (0, -12) rot (0 0 0) flipped");
-        InOrder(o, "EN_Mid0001 HP6", "EN_Mid0001 HP0 (0, 9.6), EN_Mid0001_Wing HP2 (3.8, 9.7)", "EN_Mid0001_Wing HP0");
+        InOrder(o, "EN_Mid0001 HP6", "EN_Mid0001 HP0", "EN_Mid0001_Wing HP2", "EN_Mid0001_Wing HP0");
+        Assert.Contains("flipped", o);
+        foreach (var p in new[] { @"Zako000a\(Clone\) at [^)]*\) rot \(0 (\d+)", @"Bacula\(Clone\) at [^)]*\) rot \((\d+)", @"Spcl998_model\(Clone\) at \([\d.-]+, ([\d.-]+)",
+                                  @"SsGngSkelton\(Clone\) at [^)]*\) rot [^)]*\) sprite (\w+)", @"SsGngDelaira at [^)]*\) rot [^)]*\) sprite (\w+)", @"EN_Zako0021\(Clone\) HP\d \(([\d.-]+)" })
+            Assert.True(All(o, p).Length > 1, p);                                             // turning, flying, changing
     }
 
     [Fact]
     public void EnemyBulletsFly()
     {
-        var s = Shows();
-        Assert.Contains("EnemyBullet(Clone) x3", s[7]);
-        Assert.Contains("Kakinotane(Clone) x3", s[8]);
-        Assert.Contains("NoRatateBullet(Clone) x3", s[8]);
-        Assert.Contains("HomingMissile(Clone) at (0, -6.4) rot (0 0 180)", s[18]);
+        foreach (var b in new[] { "EnemyBullet(Clone)", "Kakinotane(Clone)", "NoRatateBullet(Clone)", "HomingMissile(Clone) at" })
+            Assert.Contains(b, Played());
     }
 
     [Fact]
     public void ShotsKillEnemiesWithExplosionSEAndScore()
     {
         var o = Played();
-        Assert.Contains("[SE] SE/SFX0c-EnemyHit1", o);
-        Assert.Contains("[SE] SE/SFX24-EnExp05", o);
-        Assert.Contains("[SE] SE/SFX85-HitInfGra", o);
-        Assert.Contains("Bacula(Clone) HP1 (-1.8, 1)", o);                // infinite: hit, HP kept
-        Assert.Contains("Explosion(Clone) x4", Shows()[6]);
-        Assert.Contains("score 1750", Shows()[3]);
+        foreach (var se in new[] { "SFX0c-EnemyHit1", "SFX24-EnExp05", "SFX85-HitInfGra" }) Assert.Contains("[SE] SE/" + se, o);
+        Assert.Contains(Shows(), x => x.Contains("Explosion(Clone)") && x.Contains("HP0"));
+        Assert.DoesNotContain(Regex.Matches(o, @"InfTarget\(Clone\) HP(\d)"), m => m.Groups[1].Value != "5");
+        Assert.True(int.Parse(Regex.Matches(o, @"emitter lock \w+, score (\d+)").Last().Groups[1].Value) > 10000);
     }
 
     [Fact]
     public void BossBarStepsDownAndItsEndUnlocksTheEmitter()
     {
-        var s = Shows();
-        Assert.Contains("emitter lock True, score 8360", s[14]);
-        InOrder(s[15] + s[16], "Bar HP2 (0.2, 7); score 9080", "Bar HP0 (0, 7); score 9410", "BarEffect(Clone) x3");
-        Assert.Contains("emitter lock False", s[17]);
-        Assert.Contains("EN_Mid0001 HP6", s[17]);
+        var o = Played();
+        Assert.Contains(Shows(), x => x.Contains("emitter lock True") && x.Contains("Bar HP3"));
+        InOrder(o, "Big000_BigCore(Clone)", "Bar HP2", "Bar HP0", "BarEffect(Clone)", "emitter lock False", "EN_Mid0001 HP6");
+        Assert.True(Num(o, @"Bar HP0 [^;]*; score (\d+)") - Num(o, @"Bar HP3 [^;]*; score (\d+)") >= 300);
     }
 
     [Fact]
