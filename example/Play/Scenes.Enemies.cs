@@ -288,7 +288,7 @@ public static partial class Host
         Set(sur.AddComponent<EN_Mid0005Surazal>(), "enemyObjectsWithHP", parts);
 
         // Animation events: the oyaji-man's fall clip ends by hiding it; Surazal's entry combines its parts.
-        OnNew<EZ_Zako0005>(e => At(330, () => Invoke(e.GetComponent<EN_DestroyInactive>(), "_ObjetctInactive")));
+        OnNew<EZ_Zako0005>(e => At(240, () => Invoke(e.GetComponent<EN_DestroyInactive>(), "_ObjetctInactive")));
         OnNew<EN_Mid0005Surazal>(s => { At(30, () => Invoke(s, "SetHPForFirstTwoEnemies")); At(90, () => Invoke(s, "_GattaiSE")); });
         return new[] { Prefab(sur), Prefab(mix.gameObject), Prefab(map), Prefab(mid) };
     }
