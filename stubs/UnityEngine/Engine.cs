@@ -171,7 +171,7 @@ namespace UnityEngine
         {
             foreach (var g in AllObjects.Where(g => g.transform.parent == null).ToList()) DestroyNow(g);
             coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
-            Time.timeScale = 1f;
+            Time.timeScale = 1f; Time.time = 0f; // a new start begins at time 0, as scripts that read Time.time expect
         }
 
         internal static void Destroy(Object obj, float t)
