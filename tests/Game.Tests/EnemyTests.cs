@@ -1,7 +1,9 @@
 // Enemies: waves, kinds, bullets, hits, the boss and pools, through the start's own scene and input.
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -18,29 +20,67 @@ public class EnemyTests
         return g.AddComponent<CircleCollider2D>();
     }
 
-    [Fact]
-    public void WavesComeMoveAndFire()
+    // enemies.txt through the start, once; `show` outputs split apart (each begins with the scene line).
+    static string played;
+    static string Played() => played ??= Run.Play(File.ReadAllLines("../../../../../example/Play/enemies.txt").Where(l => !l.StartsWith("#")).ToArray());
+    static string[] Shows() => Played().Split("scene: ");
+    static void InOrder(string o, params string[] parts)
     {
-        Run.Play(Start);
-        var y0 = Foes("Zako000").Select(e => e.transform.position.y).ToArray();
-        Run.Play(Start.Concat(new[] { "wait 30" }).ToArray());
-        Assert.True(Foes("Zako000").Length > y0.Length && Foes("Zako000")[0].transform.position.y < y0[0]);
-        Run.Play(Start.Concat(new[] { "wait 900" }).ToArray());
-        Assert.NotEmpty(Foes("Snake"));
-        Assert.NotEmpty(Object.FindObjectsOfType<ENBullet000>());
+        int at = 0;
+        foreach (var p in parts) { at = o.IndexOf(p, at); Assert.True(at >= 0, p); }
+    }
+
+    static string[] All(string o, string pattern) => Regex.Matches(o, pattern).Select(m => m.Groups[1].Value).Distinct().ToArray();
+    static float Num(string o, string pattern) => float.Parse(Regex.Match(o, pattern).Groups[1].Value, CultureInfo.InvariantCulture);
+
+    [Fact]
+    public void WavesAndSpawnersComeOneAfterAnother()
+    {
+        var s = Shows();
+        Assert.True(Num(s[2], @"Zako000\(Clone\) HP2 \(-6, ([\d.-]+)") < Num(s[1], @"Zako000\(Clone\) HP2 \(-6, ([\d.-]+)"));
+        Assert.Contains(s, x => x.Contains("emitter lock True") && x.Contains("Surazal0"));    // second emitter past score 2000
+        InOrder(Played(), "Wave_Snake(Clone)", "Wave_Mix(Clone)", "EnemySpawner2 x1", "EN_Zako0003(Clone)", "Big000_BigCore(Clone)", "Wave_Mid0001(Clone)");
+        Assert.Contains(s, x => x.Contains("Wave011(Clone)"));
+        Assert.DoesNotContain(s.First(x => x.Contains("Bar HP0")), "Wave011(Clone)");      // its spawners left the view: removed
+        Assert.DoesNotContain("EN_Zako0006(Clone) x", Played());                             // not acting at rank 100 or less
     }
 
     [Fact]
-    public void ShotsKillEnemiesAndTheBossUnlocksTheEmitter()
+    public void KindsAndMidBossesMove()
     {
-        var o = Run.Play(File.ReadAllLines("../../../../../example/Play/enemies.txt").Where(l => !l.StartsWith("#")).ToArray());
-        Assert.Contains("[SE] SE/SFX0c-EnemyHit1", o);
-        Assert.Contains("[SE] SE/SFX24-EnExp05", o);
-        Assert.Contains("[SE] SE/SFX85-HitInfGra", o);
-        Assert.Contains("Bar HP", o);
-        Assert.Contains("systemSEList11", o);
-        Assert.False(GameManager.instance._enemyEmitterLock);
-        Assert.True(GameManager.instance._score >= 100 + 300);
+        var o = Played();
+        InOrder(o, "[SE] SE/SFX32-Gattai", "Surazal0 HP16", "[SE] SE/SFX32-Gattai", "Surazal0 HP32", "Surazal0 HP0");
+        InOrder(o, "EN_Mid0001 HP6", "EN_Mid0001 HP0", "EN_Mid0001_Wing HP2", "EN_Mid0001_Wing HP0");
+        Assert.Contains("flipped", o);
+        foreach (var p in new[] { @"Zako000a\(Clone\) at [^)]*\) rot \(0 (\d+)", @"Bacula\(Clone\) at [^)]*\) rot \((\d+)", @"Spcl998_model\(Clone\) at \([\d.-]+, ([\d.-]+)",
+                                  @"SsGngSkelton\(Clone\) at [^)]*\) rot [^)]*\) sprite (\w+)", @"SsGngDelaira at [^)]*\) rot [^)]*\) sprite (\w+)", @"EN_Zako0021\(Clone\) HP\d \(([\d.-]+)" })
+            Assert.True(All(o, p).Length > 1, p);                                             // turning, flying, changing
+    }
+
+    [Fact]
+    public void EnemyBulletsFly()
+    {
+        foreach (var b in new[] { "EnemyBullet(Clone)", "Kakinotane(Clone)", "NoRatateBullet(Clone)", "HomingMissile(Clone) at" })
+            Assert.Contains(b, Played());
+    }
+
+    [Fact]
+    public void ShotsKillEnemiesWithExplosionSEAndScore()
+    {
+        var o = Played();
+        foreach (var se in new[] { "SFX0c-EnemyHit1", "SFX24-EnExp05", "SFX85-HitInfGra" }) Assert.Contains("[SE] SE/" + se, o);
+        Assert.Contains(Shows(), x => x.Contains("Explosion(Clone)") && x.Contains("HP0"));
+        Assert.DoesNotContain(Regex.Matches(o, @"InfTarget\(Clone\) HP(\d)"), m => m.Groups[1].Value != "5");
+        Assert.True(int.Parse(Regex.Matches(o, @"emitter lock \w+, score (\d+)").Last().Groups[1].Value) > 10000);
+    }
+
+    [Fact]
+    public void BossBarStepsDownAndItsEndUnlocksTheEmitter()
+    {
+        var o = Played();
+        Assert.Contains(Shows(), x => x.Contains("emitter lock True") && x.Contains("Bar HP3"));
+        InOrder(o, "Big000_BigCore(Clone)", "Bar HP2", "Bar HP0", "BarEffect(Clone)", "emitter lock False", "EN_Mid0001 HP6");
+        Assert.True(Num(o, @"Bar HP0 [^;]*; score (\d+)") - Num(o, @"Bar HP3 [^;]*; score (\d+)") >= 300);
     }
 
     [Fact]
@@ -86,6 +126,7 @@ public class EnemyTests
     [Fact]
     public void PoolHandsOutCopiesUntilAllInUse()
     {
+        Assert.Contains("shots in use 20/20", Shows().Last());
         Run.Play(Start);
         var pool = ObjectPoolCtrl.Instance;
         for (int i = 0; i < 4; i++) pool.GetObjectFromPool(1).SetActive(true);
