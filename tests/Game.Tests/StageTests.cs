@@ -25,7 +25,7 @@ public class StageTests
         var seen = "";
         for (int i = 0; i < 4; i++) { More("GamePlay/TimeAdd"); seen += (Active("StatusBoard1") ? "1" : "-") + (Active("StatusBoard2") ? "2" : "-") + " "; }
         Assert.Equal("1- -2 12 -- ", seen);
-        More("wait 180"); // the soda bar sinks onto the ship: item multiple x1
+        More("wait 360"); // the soda bar (y 14, speed -2) sinks onto the ship: item multiple x1
         Assert.Equal(1, GameManager.instance._itemMultiples);
         int before = GameManager.instance._score;
         More("wait 6"); // 10 x 1 every 3 frames
