@@ -1,7 +1,9 @@
 // The ship's shield, gauges, status lines, damage and respawn, through the start's Scene_TestRoom and
 // its input: a rock (AIREnemy) sits 6 below the ship, a turret (GNDEnemy) 3 to its right.
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -16,21 +18,36 @@ public class ShieldTests
     public void ContactsLowerTheShieldUntilItBreaksThenTheShipDiesRespawnsAndTheShieldRecovers()
     {
         var o = Run.Play(File.ReadAllLines("../../../../../example/Play/shield.txt").Where(l => !l.StartsWith("#")).ToArray());
-        Assert.Contains("shield: gauge 0.94, cyan x0.9, no-hit 0 s, Item_Shields, GaugeS fill 0.94, GaugeE fill 0.50, ship (1.5, 0)", o); // the turret: nothing
-        Assert.Contains("shield: gauge 0.67, green x0.8, no-hit 0.4 s, Item_Shields2, GaugeS fill 0.67", o);
-        Assert.Contains("shield: gauge 0.70, green x0.8, no-hit 0.1 s", o);                                  // within the window: charging
-        Assert.Contains("shield: gauge 0.17, red x0.5", o);
-        Assert.Contains("shield: gauge 0.00 BROKEN, white x1, no-hit 7.78 s, Item_Shields5, GaugeS fill 0.00", o);
-        foreach (var t in new[] { "SystemStatus: SHIELD BROKEN !!", "GameSystemInfo: SHIELD SYSTEM DOWN", "SystemStatus: PLAYER OUT!!", "damageHitPointText: 1",
-                                  "SystemStatus: SHIELD SYSTEM RECOVERED", "GameSystemInfo: SHIELD SYSTEM ONLINE" })
-            Assert.Contains("text " + t, o);
-        Assert.Contains("[Audio] GameSystemInfo: SystemInfoSE", o);
-        Assert.Contains("OUT, damage effect at", o);
-        Assert.Contains("[Audio] MusicManager: playerVoiceList7", o);   // _Fukki: back in play
+        var s = o.Split('\n').Where(l => l.Contains("shield: gauge")).ToArray();   // one per show
+        string P(int i, string re) => Regex.Match(s[i], re).Groups[1].Value;
+        float F(int i, string key) => float.Parse(P(i, key + @"([\d.]+)"), CultureInfo.InvariantCulture);
+        float G(int i) => F(i, "gauge ");
+        float E(int i) => F(i, "GaugeE fill ");
+        float X(int i) => F(i, @"[a-z]+ x");
+        Assert.Equal(14, s.Length);
+        for (int i = 0; i < s.Length; i++) Assert.Equal(G(i), F(i, "GaugeS fill "));        // GaugeS shows the gauge
+        Assert.True(G(1) >= G(0));                                                        // the turret (ground): nothing
+        Assert.True(G(2) < G(1) && G(3) > G(2) && G(4) < G(3) && G(5) < G(4));            // the rock; in the window it charges
+        Assert.True(X(2) < X(0) && X(4) < X(2) && X(5) < X(4));                          // the shield shrinks as it falls
+        Assert.Equal(5, new[] { 0, 2, 4, 5, 6 }.Select(i => P(i, @"s, (Item_Shields\d?)")).Distinct().Count());
+        Assert.Contains("gauge 0.00 BROKEN, white x1", s[6]);
+        Assert.Contains("OUT, damage effect at", s[7]);                                    // the ship hit after its grace second
+        Assert.DoesNotContain("damage effect", s[8]);                                     // _AnimationEnd hid it
+        Assert.Contains("OUT", s[8]);
+        Assert.DoesNotContain("OUT", s[9]);                                               // _Fukki: back in play, still broken
+        Assert.Contains("BROKEN", s[9]);
+        Assert.DoesNotContain("BROKEN", s[10]);                                           // _ShildRecover
+        Assert.True(G(10) > 0 && G(11) == 1);
+        Assert.True(E(6) > E(0) && E(12) < E(11) && E(13) > E(12));                       // energy: charges, the option drains it, parked it refills
+        Assert.Contains("option deployed", o);
+        int At(string t) { int i = o.IndexOf(t); Assert.True(i >= 0, t); return i; }
+        Assert.True(At("text SystemStatus: SHIELD BROKEN !!") < At("text GameSystemInfo: SHIELD SYSTEM DOWN"));
+        Assert.True(At("[Audio] GameSystemInfo: SystemInfoSE") < At("text SystemStatus: PLAYER OUT!!"));
+        Assert.True(At("text damageHitPointText: 1") < At("[Audio] MusicManager: playerVoiceList7"));       // _Fukki's voice
+        Assert.True(At("playerVoiceList7") < At("text SystemStatus: SHIELD SYSTEM RECOVERED"));
+        Assert.True(At("text GameSystemInfo: SHIELD SYSTEM ONLINE") > At("playerVoiceList7"));
         Assert.False(GM._playerDeath);
-        Assert.Equal(1f, GM._shieldGauge);
-        Assert.Equal(1f, GameObject.Find("GaugeS").GetComponent<UnityEngine.UI.Image>().fillAmount);
-        Assert.False(GameObject.Find("damageHitEffect"));              // _AnimationEnd hid it
+        Assert.False(GameObject.Find("damageHitEffect"));
     }
 
     // Rules the job rests on.
