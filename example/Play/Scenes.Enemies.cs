@@ -22,7 +22,6 @@ public static partial class Host
         foreach (var t in scripts) g.AddComponent(t);
         return g;
     }
-    static bool timerHooked;
     static void Every(Action a) => At(1, () => { a(); Every(a); });
     /// <summary>Runs `act` once for each object of type T that comes alive (its animation events start with it).</summary>
     static void OnNew<T>(Action<T> act) where T : Component
@@ -33,22 +32,6 @@ public static partial class Host
 
     static void BuildEnemies(Transform canvas)
     {
-        // Until the ship's builder gives its shot a damaging bullet child, the shot gets one here.
-        var shot = GameObject.Find("PlayerShotPool")?.GetComponent<ObjectPooledCtrl>()?.PooledObject;
-        if (shot != null && shot.GetComponentInChildren<PLBulletDamage>(true) == null)
-        {
-            var b = Make("PlayerBullet", shot.transform, "PL_Weapons");
-            b.AddComponent<CircleCollider2D>().isTrigger = true;
-            b.AddComponent<Bullet00>();
-            b.AddComponent<PLBulletDamage>()._spawnPosition = b.transform;
-            Fill(b.GetComponent<PLBulletDamage>());
-            var ms = shot.GetComponent<PlayerMainShot>();
-            if ((float)ms.GetType().GetField("_speed", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(ms) == 0) Set(ms, "_speed", 40f);
-        }
-
-        // Until the items' builder sets its timer, a count-down that would end the run at once counts up here.
-        if (!timerHooked) { timerHooked = true; UnityEngine.SceneManagement.SceneManager.sceneLoaded += (sc, m) => { var t = Object.FindObjectOfType<Timer_CountDown>(); if (t && t._countDownGame && t._remainingTime == 0) t._countDownGame = false; }; }
-
         // Object pool of hit effects (0 green, 1 red), handed out to the shots by index.
         var hit = Make("HitEffect");
         hit.AddComponent<Animator>().runtimeAnimatorController = Clip("EF_Hit", 0.25f);
@@ -154,7 +137,8 @@ public static partial class Host
         });
         // The clips that move their object (their position curves), and the other kinds' poses in `show`.
         Every(() => { foreach (var a in Object.FindObjectsOfType<Animator>()) foreach (var c in curves) if (a.GetCurrentAnimatorStateInfo(0).IsName(c.Key)) a.transform.localPosition += c.Value * Time.deltaTime; });
-        showLines.Add((gen, () => $"player at {GameManager.instance._PlayerPosition}; shots in use {ObjectPooledCtrl.Instance?.listOfPooledObjects.Count(o => o.activeSelf)}/{ObjectPooledCtrl.Instance?.bulletCount}; kinds: " + string.Join(", ", Object.FindObjectsOfType<MonoBehaviour>().Where(m => posed.Contains(m.GetType())).Select(m =>
+        var shots = GameObject.Find("PlayerShotPool")?.GetComponent<ObjectPooledCtrl>();   // Instance is the last pool awake
+        showLines.Add((gen, () => $"player at {GameManager.instance._PlayerPosition}; shots in use {shots?.listOfPooledObjects.Count(o => o.activeSelf)}/{shots?.bulletCount}; kinds: " + string.Join(", ", Object.FindObjectsOfType<MonoBehaviour>().Where(m => posed.Contains(m.GetType())).Select(m =>
             $"{m.name} at ({m.transform.position.x:0.#}, {m.transform.position.y:0.#}) rot ({m.transform.eulerAngles.x:0} {m.transform.eulerAngles.y:0} {m.transform.eulerAngles.z:0}){(m.transform.lossyScale.x < 0 ? " flipped" : "")}{(m.GetComponent<SpriteRenderer>()?.sprite is Sprite sp ? " sprite " + sp.name : "")}"))));
     }
 
