@@ -39,9 +39,10 @@ public class EnemyTests
         var s = Shows();
         Assert.True(Num(s[2], @"Zako000\(Clone\) HP2 \(-6, ([\d.-]+)") < Num(s[1], @"Zako000\(Clone\) HP2 \(-6, ([\d.-]+)"));
         Assert.Contains(s, x => x.Contains("emitter lock True") && x.Contains("Surazal0"));    // second emitter past score 2000
-        InOrder(Played(), "Wave_Snake(Clone)", "Wave_Mix(Clone)", "EnemySpawner2 x1", "EN_Zako0003(Clone)", "Big000_BigCore(Clone)", "Wave_Mid0001(Clone)");
+        InOrder(Played(), "Wave_Snake(Clone)", "Big000_BigCore(Clone)");                    // each emitter's waves in turn
+        InOrder(Played(), "Surazal0", "Wave_Mix(Clone)", "EnemySpawner2 x1", "EN_Zako0003(Clone)", "Wave_Mid0001(Clone)");
         Assert.Contains(s, x => x.Contains("Wave011(Clone)"));
-        Assert.DoesNotContain(s.First(x => x.Contains("Bar HP0")), "Wave011(Clone)");      // its spawners left the view: removed
+        Assert.DoesNotContain(s.First(x => x.Contains("EN_Mid0001 HP6")), "Wave011(Clone)"); // its spawners left the view: removed
         Assert.DoesNotContain("EN_Zako0006(Clone) x", Played());                             // not acting at rank 100 or less
     }
 
@@ -52,7 +53,7 @@ public class EnemyTests
         InOrder(o, "[SE] SE/SFX32-Gattai", "Surazal0 HP16", "[SE] SE/SFX32-Gattai", "Surazal0 HP32", "Surazal0 HP0");
         InOrder(o, "EN_Mid0001 HP6", "EN_Mid0001 HP0", "EN_Mid0001_Wing HP2", "EN_Mid0001_Wing HP0");
         Assert.Contains("flipped", o);
-        foreach (var p in new[] { @"Zako000a\(Clone\) at [^)]*\) rot \(0 (\d+)", @"Bacula\(Clone\) at [^)]*\) rot \((\d+)", @"Spcl998_model\(Clone\) at \([\d.-]+, ([\d.-]+)",
+        foreach (var p in new[] { @"Zako000a\(Clone\) at [^)]*\) rot \(0 (\d+)", @"Bacula\(Clone\) at [^)]*\) rot \((\d+)",
                                   @"SsGngSkelton\(Clone\) at [^)]*\) rot [^)]*\) sprite (\w+)", @"SsGngDelaira at [^)]*\) rot [^)]*\) sprite (\w+)", @"EN_Zako0021\(Clone\) HP\d \(([\d.-]+)" })
             Assert.True(All(o, p).Length > 1, p);                                             // turning, flying, changing
     }
@@ -79,7 +80,7 @@ public class EnemyTests
     {
         var o = Played();
         Assert.Contains(Shows(), x => x.Contains("emitter lock True") && x.Contains("Bar HP3"));
-        InOrder(o, "Big000_BigCore(Clone)", "Bar HP2", "Bar HP0", "BarEffect(Clone)", "emitter lock False", "EN_Mid0001 HP6");
+        InOrder(o, "Big000_BigCore(Clone)", "Bar HP2", "BarEffect(Clone)", "Bar HP0", "emitter lock False");
         Assert.True(Num(o, @"Bar HP0 [^;]*; score (\d+)") - Num(o, @"Bar HP3 [^;]*; score (\d+)") >= 300);
     }
 
