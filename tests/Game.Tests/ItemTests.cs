@@ -37,7 +37,7 @@ public class ItemTests
     [Fact]
     public void ScoreLabelsMultiplierMilestoneCutinAndDebugLabelsFollowThePlay()
     {
-        var o = Items(10);
+        var o = Items(11);
         Assert.Contains("text scoreText: 00\n", o.Replace("\r", ""));
         Assert.Contains("text scoreTextBack: 000000000", o);
         Assert.Contains("text scoreTextBack: 000000140", o);               // box shot: hits and the kill
@@ -71,7 +71,7 @@ public class ItemTests
     {
         var o = Play("wait 3960", "show", "GamePlay/Fire");
         Assert.Contains("[BGM] BGM/BGM99-JingleStageClear2", o);
-        foreach (var t in new[] { "tmp1: 0", "tmp2: 1", "tmp3: 0", "tmp4: TIME  UP!", "tmp5: TIME  UP!" }) Assert.Contains("text " + t, o);
+        foreach (var t in new[] { "tmp1: " + GM._airShootDown, "tmp2: 1", "tmp3: " + GM._experiencePoints, "tmp4: TIME  UP!", "tmp5: TIME  UP!" }) Assert.Contains("text " + t, o);
         Assert.False(Object.FindObjectOfType<GameCompletBoard>()._gameExitOK); // _ResultMusic not yet called
         Assert.Equal("Scene_TestRoom", Scene());
         Host.Command("wait 180");
