@@ -43,7 +43,7 @@ public class ItemTests
         Assert.Contains("text scoreTextBack: 000000140", o);               // box shot: hits and the kill
         Assert.Contains("multiplier x2 (UI_ScoreMultipler-2), experience 150", o);
         Assert.Contains("multiplier x3 (UI_ScoreMultipler-3), experience 300", o);
-        Assert.Contains("cut-ins shown: Cutin0", o);                       // the boss's bar raised _uICutin
+        Assert.Contains("cut-ins shown: Cutin0", o);                       // Surazal raised _uICutin
         Assert.Contains("milestone image Carnival10000", o);
         Assert.Contains("GUI: Experience Points: 300 | (600 and 1200 over OPShot Level up) | Air Shoot Down: " + GM._airShootDown, o);
         var d = Object.FindObjectOfType<ScoreDisplay>();
