@@ -137,9 +137,9 @@ public static partial class Host
         });
         // The clips that move their object (their position curves), and the other kinds' poses in `show`.
         Every(() => { foreach (var a in Object.FindObjectsOfType<Animator>()) foreach (var c in curves) if (a.GetCurrentAnimatorStateInfo(0).IsName(c.Key)) a.transform.localPosition += c.Value * Time.deltaTime; });
-        var shots = GameObject.Find("PlayerShotPool")?.GetComponent<ObjectPooledCtrl>();   // Instance is the last pool awake
-        showLines.Add((gen, () => $"player at {GameManager.instance._PlayerPosition}; shots in use {shots?.listOfPooledObjects.Count(o => o.activeSelf)}/{shots?.bulletCount}; kinds: " + string.Join(", ", Object.FindObjectsOfType<MonoBehaviour>().Where(m => posed.Contains(m.GetType())).Select(m =>
-            $"{m.name} at ({m.transform.position.x:0.#}, {m.transform.position.y:0.#}) rot ({m.transform.eulerAngles.x:0} {m.transform.eulerAngles.y:0} {m.transform.eulerAngles.z:0}){(m.transform.lossyScale.x < 0 ? " flipped" : "")}{(m.GetComponent<SpriteRenderer>()?.sprite is Sprite sp ? " sprite " + sp.name : "")}"))));
+        var shots = GameObject.Find("PlayerShotPool").GetComponent<ObjectPooledCtrl>();   // Instance is the last pool awake
+        ShowLine(gen, () => $"player at {GameManager.instance._PlayerPosition}; shots in use {Active(shots)}/{shots.bulletCount}; kinds: " + string.Join(", ", Object.FindObjectsOfType<MonoBehaviour>().Where(m => posed.Contains(m.GetType())).Select(m =>
+            $"{m.name} at ({m.transform.position.x:0.#}, {m.transform.position.y:0.#}) rot ({m.transform.eulerAngles.x:0} {m.transform.eulerAngles.y:0} {m.transform.eulerAngles.z:0}){(m.transform.lossyScale.x < 0 ? " flipped" : "")}{(m.GetComponent<SpriteRenderer>()?.sprite is Sprite sp ? " sprite " + sp.name : "")}")));
     }
 
     static readonly Type[] posed = { typeof(Zako001), typeof(BaculaMove), typeof(HomingMissile), typeof(SsGngSkelton), typeof(SsGngDelaira), typeof(EN_Mid0005KaoChange), typeof(Wave011), typeof(Spcl998_model) };

@@ -14,7 +14,6 @@ public static partial class Host
     static void BuildItems(Transform canvas)
     {
         Random.InitState(1); // repeatable runs
-        GameObject.Find("Player").tag = "Player"; // the ship carries the Player tag that pickups test
         Fill(Add<ScoreDisplay>("Score", canvas));
         var mult = Add<Animator>("ScoreMultipler", canvas);
         Set(mult.gameObject.AddComponent<UI_ScoreMultipler>(), "_scoreThresholds", new[] { 100, 300, 600 });
@@ -31,7 +30,7 @@ public static partial class Host
         // Debug labels, drawn when the GUI draws (at `show`).
         var dv = Add<DisplayValue>("DisplayValue");
         ShowLine(dv, () => { GUI.labels.Clear(); Invoke(dv, "OnGUI"); return "GUI: " + string.Join(" | ", GUI.labels); });
-        // Two cut-ins shown in turn; the boss's bar raises _uICutin as it comes in.
+        // Two cut-ins shown in turn; the mid-boss Surazal and the boss's bar raise _uICutin.
         var cutin = Add<UI_Cutin>("UI_Cutin", canvas);
         Set(cutin, "_cutIn", Enumerable.Range(0, 2).Select(i => { var a = Add<Animator>("Cutin" + i, cutin.transform); a.runtimeAnimatorController = Clips(("Cutin" + i, 2f)); return a.gameObject; }).ToArray());
         ShowLine(cutin, () => "cut-ins shown: " + string.Join(", ", cutin.GetComponentsInChildren<Animator>().Select(a => a.name)));

@@ -48,14 +48,6 @@ public static partial class Host
         hit.AddComponent<Animator>();
         var dmg = hit.AddComponent<PLDamageEffects>();
 
-        // Until the ship's builder spawns a ship model, the ship gets one here.
-        if (!Object.FindObjectOfType<PlayerCharacter>() && !player.GetComponentInChildren<VicViper_Move>())
-        {
-            var model = Make("VicViper", player.transform);
-            model.AddComponent<Animator>();
-            ((GameObject)Field(Fill(model.AddComponent<VicViper_Move>()), "_backFireObject")).AddComponent<Animator>();
-        }
-
         // A rock in the air below the ship and a ground turret to its right, to fly into.
         var rock = Make("Rock", null, "AIREnemy");
         rock.transform.position = player.transform.position + new Vector3(0, -6);
@@ -95,7 +87,7 @@ public static partial class Host
 
         var colours = new[] { ("white", Color.white), ("cyan", Color.cyan), ("green", Color.green), ("yellow", Color.yellow), ("orange", new Color(1f, 0.5f, 0f)), ("red", Color.red) };
         var states = new[] { "Item_Shields", "Item_Shields1", "Item_Shields2", "Item_Shields3", "Item_Shields4", "Item_Shields5" };
-        showLines.Add((sd, () =>
+        ShowLine(sd, () =>
         {
             var gm = GameManager.instance;
             var p = player.transform.position;
@@ -103,7 +95,7 @@ public static partial class Host
                 + $", no-hit {(float)Field(sd, "noHitCounter"):0.##} s, {states.FirstOrDefault(s => items.GetCurrentAnimatorStateInfo(0).IsName(s))}"
                 + $", GaugeS fill {gaugeS.fillAmount:0.00}, GaugeE fill {gaugeE.fillAmount:0.00}, ship ({p.x:0.#}, {p.y:0.#}){(gm._playerDeath ? " OUT" : "")}"
                 + (hit.activeSelf ? $", damage effect at {hit.transform.eulerAngles.z:0} deg" : "");
-        }));
-        showLines.Add((status, () => $"status line alpha {status.color.a:0}"));
+        });
+        ShowLine(status, () => $"status line alpha {status.color.a:0}");
     }
 }
