@@ -1,6 +1,5 @@
 // Enemies: waves, kinds, bullets, hits, the boss and pools, through the start's own scene and input.
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -22,7 +21,7 @@ public class EnemyTests
 
     // enemies.txt through the start, once; `show` outputs split apart (each begins with the scene line).
     static string played;
-    static string Played() => played ??= Run.Play(File.ReadAllLines("../../../../../example/Play/enemies.txt").Where(l => !l.StartsWith("#")).ToArray());
+    static string Played() => played ??= Run.Play(Run.Input("enemies.txt"));
     static string[] Shows() => Played().Split("scene: ");
     static void InOrder(string o, params string[] parts)
     {

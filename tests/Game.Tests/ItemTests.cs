@@ -12,7 +12,7 @@ public class ItemTests
     // items.txt up to (and with) its n-th show.
     static string Items(int shows)
     {
-        var lines = System.IO.File.ReadAllLines("../../../../../example/Play/items.txt").Where(l => !l.StartsWith("#")).ToList();
+        var lines = Run.Input("items.txt").ToList();
         int i = -1; for (int n = 0; n < shows; n++) i = lines.IndexOf("show", i + 1);
         return Run.Play(lines.Take(i + 1).ToArray());
     }

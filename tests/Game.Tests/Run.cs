@@ -7,6 +7,10 @@ using Xunit;
 
 static class Run
 {
+    /// <summary>The command lines of an input file under example/Play, its comments left out.</summary>
+    public static string[] Input(string file) =>
+        Array.FindAll(File.ReadAllLines("../../../../../example/Play/" + file), l => !l.StartsWith("#"));
+
     public static string Play(params string[] lines)
     {
         var old = Console.Out;

@@ -1,7 +1,6 @@
 // The ship's shield, gauges, status lines, damage and respawn, through the start's Scene_TestRoom and
 // its input: a rock (AIREnemy) sits 6 below the ship, a turret (GNDEnemy) 3 to its right.
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -17,7 +16,7 @@ public class ShieldTests
     [Fact]
     public void ContactsLowerTheShieldUntilItBreaksThenTheShipDiesRespawnsAndTheShieldRecovers()
     {
-        var o = Run.Play(File.ReadAllLines("../../../../../example/Play/shield.txt").Where(l => !l.StartsWith("#")).ToArray());
+        var o = Run.Play(Run.Input("shield.txt"));
         var s = o.Split('\n').Where(l => l.Contains("shield: gauge")).ToArray();   // one per show
         string P(int i, string re) => Regex.Match(s[i], re).Groups[1].Value;
         float F(int i, string key) => float.Parse(P(i, key + @"([\d.]+)"), CultureInfo.InvariantCulture);
