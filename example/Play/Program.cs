@@ -93,8 +93,12 @@ public static partial class Host
             var m = mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (m == null || !mb.enabled) continue;
             var ps = m.GetParameters();
-            if (ps.Length == 1 && ps[0].ParameterType == typeof(InputAction.CallbackContext)) m.Invoke(mb, new object[] { c });
-            else if (ps.Length == 0 && c.started) m.Invoke(mb, null);
+            try
+            {
+                if (ps.Length == 1 && ps[0].ParameterType == typeof(InputAction.CallbackContext)) m.Invoke(mb, new object[] { c });
+                else if (ps.Length == 0 && c.started) m.Invoke(mb, null);
+            }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
     }
 

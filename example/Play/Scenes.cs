@@ -118,7 +118,9 @@ public static partial class Host
 
     static void Invoke(Component c, string method)
     {
-        if (c) c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, null);
+        // A script that throws is logged and the frame goes on, as the engine does.
+        try { if (c) c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, null); }
+        catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
     }
     static readonly List<(int frame, Action act)> timeline = new List<(int, Action)>();
     static bool timelineHooked;
