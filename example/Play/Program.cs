@@ -37,7 +37,7 @@ public static partial class Host
         ("Command", "Up", "OnUp"), ("Command", "Down", "OnDown"), ("Command", "Left", "OnLeft"),
         ("Command", "Right", "OnRight"), ("Command", "B", "OnB"), ("Command", "A", "OnA"),
         ("GamePlay", "ButtonSubmit", "OnButtonSubmit"), ("GamePlay", "Navigate", "OnNavigate"),
-        ("GamePlay", "Cancel", "CanselButton"), ("GamePlay", "Exit", "GameExitButton"),
+        ("GamePlay", "Cancel", "CanselButton"), ("Command", "Exit", "GameExitButton"),
         ("GamePlay", "MusicSelectButton", "OnMusicSelectButton"),
         ("GamePlay", "Move", null), ("GamePlay", "Fire", "OnFire"), ("GamePlay", "AutoFire", "OnAutoFire"),
         ("GamePlay", "Speed", "OnSpeed"), ("GamePlay", "RightStickMove", "OnRightStickMove"),

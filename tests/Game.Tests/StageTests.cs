@@ -56,6 +56,15 @@ public class StageTests
     }
 
     [Fact]
+    public void AWholeGameGoesOnPastAScriptsExceptionToTheBoardAndTheTitle()
+    {
+        var o = Run.Play(Run.Input("game.txt"));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(o, @"\[Exception\] IndexOutOfRangeException"));
+        Assert.True(o.IndexOf("[Exception]") < o.IndexOf("TIME  UP!"));
+        Assert.Equal("Scene_Title", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
     public void WindowSizeCameraAtBothClampsCaptureAndQuit()
     {
         var o = Run_("hold GamePlay/Move 1 0", "wait 180");

@@ -92,6 +92,13 @@ public class TitleTests
     }
 
     [Fact]
+    public void ExitOnThePressStartScreenQuits()
+    {
+        var o = Run.Play(Open.Concat(new[] { "GamePlay/Cancel", "Command/Exit", "wait 300" }).ToArray());
+        Assert.Contains("Application.Quit", o);
+    }
+
+    [Fact]
     public void DisabledMapDoesNotFireAndUnknownCommandsAreSkipped()
     {
         var output = Run.Play(Open.Concat("bogus Up Up Down Down Left Right Left Right B A".Split(' ').Select(k => k == "bogus" ? k : "Command/" + k)).ToArray());
