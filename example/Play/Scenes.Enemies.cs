@@ -22,12 +22,11 @@ public static partial class Host
         foreach (var t in scripts) g.AddComponent(t);
         return g;
     }
-    static void Every(Action a) => At(1, () => { a(); Every(a); });
     /// <summary>Runs `act` once for each object of type T that comes alive (its animation events start with it).</summary>
-    static void OnNew<T>(Action<T> act) where T : Component
+    static void OnNew<T>(Object owner, Action<T> act) where T : Component
     {
         var seen = new HashSet<T>();
-        Every(() => { foreach (var c in Object.FindObjectsOfType<T>()) if (seen.Add(c)) act(c); });
+        Every(owner, () => { foreach (var c in Object.FindObjectsOfType<T>()) if (seen.Add(c)) act(c); });
     }
 
     static void BuildEnemies(Transform canvas)
@@ -105,7 +104,7 @@ public static partial class Host
         gen.waves = new[] { Prefab(wave1), Prefab(wave2), Prefab(boss) };
         // A second emitter for the other kinds and the mid-bosses, starting once the score reaches 2000.
         var gen2 = Add<EN_Generator>("EN_Generator_Mid");
-        gen2.waves = Kinds(exp);
+        gen2.waves = Kinds(exp, canvas);
         Set(gen2, "_startRank", 99); Set(gen2, "_startScore", 2000);
         Prefab(zako); Prefab(snake);
 
@@ -119,24 +118,24 @@ public static partial class Host
         // Animation events: a wave's clip spawns its enemies one by one and then marks them all out;
         // an explosion's clip plays its SE and then lets the enemy hide its other parts; the boss's
         // entry calls the core's voice, and its destroy clip ends by removing it.
-        OnNew<EnemyWave>(w =>
+        OnNew<EnemyWave>(canvas, w =>
         {
             for (int i = 0; i < w.prefabs.Count; i++) At(20 * i, () => Invoke(w, w.name.StartsWith("Wave_Snake") ? "RandomSpawnNext" : "SpawnNext"));
             At(20 * w.prefabs.Count, () => Invoke(w, "_AllEnemyOutput"));
         });
-        OnNew<EF_ExpToParentDeactivate>(e =>
+        OnNew<EF_ExpToParentDeactivate>(canvas, e =>
         {
             Invoke(e.GetComponent<RF_Exp003AirS5B1>(), "ExplosionSE_Small");
             At(10, () => { if (e) e._childEraseOK = true; });
         });
-        OnNew<Big000_BigCore>(b =>
+        OnNew<Big000_BigCore>(canvas, b =>
         {
             At(90, () => Invoke(b.GetComponentInChildren<BigCore_Core>(), "_startVoice"));
             void Poll() => At(1, () => { if (!b) return; if (b.GetComponent<Animator>().GetBool("_destroy")) At(60, () => Invoke(b.GetComponent<EN_DestroyInactive>(), "_ObjectDestroy")); else Poll(); });
             Poll();
         });
         // The clips that move their object (their position curves), and the other kinds' poses in `show`.
-        Every(() => { foreach (var a in Object.FindObjectsOfType<Animator>()) foreach (var c in curves) if (a.GetCurrentAnimatorStateInfo(0).IsName(c.Key)) a.transform.localPosition += c.Value * Time.deltaTime; });
+        Every(canvas, () => { foreach (var a in Object.FindObjectsOfType<Animator>()) foreach (var c in curves) if (a.GetCurrentAnimatorStateInfo(0).IsName(c.Key)) a.transform.localPosition += c.Value * Time.deltaTime; });
         var shots = GameObject.Find("PlayerShotPool").GetComponent<ObjectPooledCtrl>();   // Instance is the last pool awake
         ShowLine(gen, () => $"player at {GameManager.instance._PlayerPosition}; shots in use {Active(shots)}/{shots.bulletCount}; kinds: " + string.Join(", ", Object.FindObjectsOfType<MonoBehaviour>().Where(m => posed.Contains(m.GetType())).Select(m =>
             $"{m.name} at ({m.transform.position.x:0.#}, {m.transform.position.y:0.#}) rot ({m.transform.eulerAngles.x:0} {m.transform.eulerAngles.y:0} {m.transform.eulerAngles.z:0}){(m.transform.lossyScale.x < 0 ? " flipped" : "")}{(m.GetComponent<SpriteRenderer>()?.sprite is Sprite sp ? " sprite " + sp.name : "")}")));
@@ -172,7 +171,7 @@ public static partial class Host
     }
 
     /// <summary>The second emitter's waves: the mid-bosses, the other kinds with their bullets, and a map of spawners.</summary>
-    static GameObject[] Kinds(GameObject exp)
+    static GameObject[] Kinds(GameObject exp, Transform canvas)
     {
         GameObject E(string name, int hp, params Type[] s) => Enemy(name, hp, exp, "AIREnemy", s);
         GameObject Bullet(string name, params Type[] s)
@@ -272,8 +271,8 @@ public static partial class Host
         Set(sur.AddComponent<EN_Mid0005Surazal>(), "enemyObjectsWithHP", parts);
 
         // Animation events: the oyaji-man's fall clip ends by hiding it; Surazal's entry combines its parts.
-        OnNew<EZ_Zako0005>(e => At(240, () => Invoke(e.GetComponent<EN_DestroyInactive>(), "_ObjetctInactive")));
-        OnNew<EN_Mid0005Surazal>(s => { At(30, () => Invoke(s, "SetHPForFirstTwoEnemies")); At(90, () => Invoke(s, "_GattaiSE")); });
+        OnNew<EZ_Zako0005>(canvas, e => At(240, () => Invoke(e.GetComponent<EN_DestroyInactive>(), "_ObjetctInactive")));
+        OnNew<EN_Mid0005Surazal>(canvas, s => { At(30, () => Invoke(s, "SetHPForFirstTwoEnemies")); At(90, () => Invoke(s, "_GattaiSE")); });
         return new[] { Prefab(sur), Prefab(mix.gameObject), Prefab(map), Prefab(mid) };
     }
 }

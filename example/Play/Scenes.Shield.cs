@@ -60,9 +60,8 @@ public static partial class Host
         // with _SetActiveFalse), the broken clip ends with _ShildRecover, the damage effect's clip with
         // _AnimationEnd, the model's death clip with _Fukki.
         bool broken = false, dead = false, effect = false;
-        void Watch() => At(1, () =>
+        Every(shield, () =>
         {
-            if (!shield) return;
             if (shieldAnim.GetBool("_shieldBroken") != broken)
             {
                 broken = !broken;
@@ -81,9 +80,7 @@ public static partial class Host
                     dead = false;
                 });
             }
-            Watch();
         });
-        Watch();
 
         var colours = new[] { ("white", Color.white), ("cyan", Color.cyan), ("green", Color.green), ("yellow", Color.yellow), ("orange", new Color(1f, 0.5f, 0f)), ("red", Color.red) };
         var states = new[] { "Item_Shields", "Item_Shields1", "Item_Shields2", "Item_Shields3", "Item_Shields4", "Item_Shields5" };

@@ -106,8 +106,7 @@ public static partial class Host
         });
         // The speed wing's clip plays from its start each time OnSpeed shows it; its last frame calls Finish.
         bool wingOn = false;
-        void Poll() => At(1, () => { if (!sw) return; if (sw.gameObject.activeSelf && !wingOn) At(30, () => Invoke(sw, "Finish")); wingOn = sw.gameObject.activeSelf; Poll(); });
-        Poll();
+        Every(sw, () => { if (sw.gameObject.activeSelf && !wingOn) At(30, () => Invoke(sw, "Finish")); wingOn = sw.gameObject.activeSelf; });
 
         var gm = GameManager.instance;
         ShowLine(pc, () => $"ship ({F2(player.transform.position.x)}, {F2(player.transform.position.y)}), move lock {gm._playerMoveLock}, speed x{pc._speedMultiplier} level {gm._playerSpeed}, UI_NowSpeed {State(speed, "Speed0", "Speed1", "Speed2", "Speed3")}, wing {(wing.gameObject.activeSelf ? "on" : "off")}, flash {(flash.gameObject.activeSelf ? "on" : "off")}, shots active {Active(pool)}/20, hit effects {Engine.AllObjects.Count(g => g.activeInHierarchy && g.name == "HitEffect(Clone)")}");

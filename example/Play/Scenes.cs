@@ -122,6 +122,8 @@ public static partial class Host
         try { if (c) c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, null); }
         catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
     }
+    /// <summary>Runs `a` each frame while `owner`, an object of the scene, is alive.</summary>
+    static void Every(Object owner, Action a) => At(1, () => { if (!owner) return; a(); Every(owner, a); });
     static readonly List<(int frame, Action act)> timeline = new List<(int, Action)>();
     static bool timelineHooked;
     /// <summary>Runs an animation event or button call `frames` frames from now.</summary>
