@@ -46,6 +46,15 @@ public class EnemyTests
     }
 
     [Fact]
+    public void ASecondTestRoomSpawnsEachWaveSlotOnce()
+    {
+        Run.Play(Start.Concat(new[] { "GamePlay/SceneReload", "wait 5", "Command/ButtonSubmit", "GamePlay/ButtonSubmit", "wait 150" }).ToArray());
+        var ys = Foes("Zako000").Select(e => Mathf.Round(e.transform.position.y * 10)).ToArray();
+        Assert.True(ys.Length > 1);
+        Assert.Equal(ys.Length, ys.Distinct().Count()); // one enemy a slot, not two side by side
+    }
+
+    [Fact]
     public void KindsAndMidBossesMove()
     {
         var o = Played();
