@@ -93,12 +93,8 @@ public static partial class Host
             var m = mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (m == null || !mb.enabled) continue;
             var ps = m.GetParameters();
-            try
-            {
-                if (ps.Length == 1 && ps[0].ParameterType == typeof(InputAction.CallbackContext)) m.Invoke(mb, new object[] { c });
-                else if (ps.Length == 0 && c.started) m.Invoke(mb, null);
-            }
-            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            if (ps.Length == 1 && ps[0].ParameterType == typeof(InputAction.CallbackContext)) Invoke(mb, m, new object[] { c });
+            else if (ps.Length == 0 && c.started) Invoke(mb, m, null);
         }
     }
 

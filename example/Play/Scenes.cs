@@ -118,8 +118,12 @@ public static partial class Host
 
     static void Invoke(Component c, string method)
     {
-        // A script that throws is logged and the frame goes on, as the engine does.
-        try { if (c) c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, null); }
+        if (c) Invoke(c, c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic), null);
+    }
+    /// <summary>Calls a script's method for the engine: a script that throws is logged and the frame goes on, as the engine does.</summary>
+    static void Invoke(object target, MethodInfo m, object[] args)
+    {
+        try { m?.Invoke(target, args); }
         catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
     }
     /// <summary>Runs `a` each frame while `owner`, an object of the scene, is alive.</summary>
