@@ -132,9 +132,7 @@ public class ItemTests
     {
         Play("wait 150");
         GM._score = 10000000;
-        var w = new System.IO.StringWriter(); var old = System.Console.Out;
-        System.Console.SetOut(w); Host.Command("wait 2"); System.Console.SetOut(old);
-        var o = w.ToString();
+        var o = Run.More("wait 2");
         Assert.True(GM._gameEnd);
         Assert.Matches(@"^00:01\.\d{3}$", GM._hiscore10millionTime);
         Assert.Equal(GM._hiscore10millionTime, Object.FindObjectOfType<TimeUpResult>().displayText.text);

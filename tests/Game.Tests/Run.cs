@@ -11,14 +11,18 @@ static class Run
     public static string[] Input(string file) =>
         Array.FindAll(File.ReadAllLines("../../../../../example/Play/" + file), l => !l.StartsWith("#"));
 
-    public static string Play(params string[] lines)
+    public static string Play(params string[] lines) => Output(true, lines);
+    /// <summary>Runs more lines on the running host and returns what they printed.</summary>
+    public static string More(params string[] lines) => Output(false, lines);
+
+    static string Output(bool start, string[] lines)
     {
         var old = Console.Out;
         var w = new StringWriter();
         Console.SetOut(w);
         try
         {
-            Host.Start();
+            if (start) Host.Start();
             foreach (var l in lines)
             {
                 var e = Host.Command(l);

@@ -11,7 +11,6 @@ public class ShieldTests
     static readonly string[] Start = { "wait 2", "Command/ButtonSubmit", "wait 10", "GamePlay/ButtonSubmit", "wait 70", "hold GamePlay/Move 0 -1", "wait 34" };
     static readonly string[] Again = { "hold GamePlay/Move 0 1", "wait 20", "hold GamePlay/Move 0 -1", "wait 24" };
     static GameManager GM => GameManager.instance;
-    static void Do(params string[] lines) { foreach (var l in lines) Host.Command(l); }
 
     [Fact]
     public void ContactsLowerTheShieldUntilItBreaksThenTheShipDiesRespawnsAndTheShieldRecovers()
@@ -57,7 +56,7 @@ public class ShieldTests
     {
         Run.Play(Start);
         float g = GM._shieldGauge;
-        Do("hold GamePlay/Move 0 1", "wait " + frames, "hold GamePlay/Move 0 -1", "wait " + (frames + 4));
+        Run.More("hold GamePlay/Move 0 1", "wait " + frames, "hold GamePlay/Move 0 -1", "wait " + (frames + 4));
         Assert.Equal(counted, GM._shieldGauge < g);
     }
 
@@ -66,14 +65,14 @@ public class ShieldTests
     {
         Run.Play(Start.Concat(Again).Concat(Again).ToArray());
         Assert.False(GM._shieldBroken);
-        Do(Again);                                  // the fourth contact takes the gauge below zero
+        Run.More(Again);                            // the fourth contact takes the gauge below zero
         Assert.True(GM._shieldBroken);
         float g = GM._shieldGauge;                  // 0, plus the charge step of that Update
         Assert.InRange(g, 0f, 0.002f);
-        Do(Again);                                  // broken: the shield takes nothing, the ship is in its grace second
+        Run.More(Again);                            // broken: the shield takes nothing, the ship is in its grace second
         Assert.Equal(g, GM._shieldGauge);
         Assert.False(GM._playerDeath);
-        Do("hold GamePlay/Move 0 1", "wait 20", "hold GamePlay/Move 0 0", "wait 30", "hold GamePlay/Move 0 -1", "wait 24");
+        Run.More("hold GamePlay/Move 0 1", "wait 20", "hold GamePlay/Move 0 0", "wait 30", "hold GamePlay/Move 0 -1", "wait 24");
         Assert.True(GM._playerDeath);
     }
 }

@@ -6,12 +6,6 @@ using Xunit;
 public class ShipTests
 {
     static readonly string[] Room = { "wait 2", "Command/ButtonSubmit", "wait 10", "GamePlay/ButtonSubmit" };
-    static string More(params string[] lines)
-    {
-        var old = System.Console.Out; var w = new System.IO.StringWriter(); System.Console.SetOut(w);
-        try { foreach (var l in lines) Host.Command(l); } finally { System.Console.SetOut(old); }
-        return w.ToString();
-    }
     static Transform Ship => GameObject.Find("Player").transform;
     static int Shots(string pool) => GameObject.Find(pool).GetComponent<ObjectPooledCtrl>().listOfPooledObjects.Count(b => b.activeSelf);
     static int Active(string name) => Engine.AllObjects.Count(g => g.activeInHierarchy && g.name == name);
@@ -26,15 +20,15 @@ public class ShipTests
             "hold GamePlay/Move 1 0", "wait 30", "release GamePlay/Move");
         Assert.NotNull(Ship.GetComponentInChildren<VicViper_Move>());
         Assert.Equal(Vector3.zero, Ship.position);
-        var o = More("wait 60", "hold GamePlay/Move 1 0", "wait 30", "release GamePlay/Move", "wait 10");
+        var o = Run.More("wait 60", "hold GamePlay/Move 1 0", "wait 30", "release GamePlay/Move", "wait 10");
         Assert.Contains("VO82_DestroyThemAll", o);
         Assert.Equal(8f * 31 / 60, Ship.position.x, 3); // 31 frames at base speed 8
-        More("hold GamePlay/Move 1 -1", "wait 300", "release GamePlay/Move", "GamePlay/Speed");
+        Run.More("hold GamePlay/Move 1 -1", "wait 300", "release GamePlay/Move", "GamePlay/Speed");
         Assert.Equal(new Vector3(17, -14, 0), Ship.position);
         Assert.Equal(1.25f, Ship.GetComponent<PlayerController>()._speedMultiplier);
         Assert.True(GameObject.Find("UI_NowSpeed").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Speed1"));
         Assert.True(GameObject.Find("SpeedWing").activeSelf);
-        More("wait 30");
+        Run.More("wait 30");
         Assert.Null(GameObject.Find("SpeedWing"));
     }
 
@@ -43,17 +37,17 @@ public class ShipTests
     {
         Run.Play(Room.Append("GamePlay/Fire").ToArray());
         Assert.Equal(0, Shots("PlayerShotPool"));
-        More("wait 61", "GamePlay/Fire");
+        Run.More("wait 61", "GamePlay/Fire");
         Assert.Equal(1, Shots("PlayerShotPool"));
         Assert.Equal(1, Active("MazzleFlash"));
-        More("wait 45");
+        Run.More("wait 45");
         Assert.Equal(0, Shots("PlayerShotPool") + Active("MazzleFlash"));
         // Under a Zako000, held auto fire: a shot each 3 frames; hits become hit effects, and nothing hits above the screen.
-        More("hold GamePlay/Move 1 0", "wait 45", "release GamePlay/Move", "hold GamePlay/AutoFire", "wait 30");
+        Run.More("hold GamePlay/Move 1 0", "wait 45", "release GamePlay/Move", "hold GamePlay/AutoFire", "wait 30");
         Assert.InRange(Shots("PlayerShotPool"), 5, 11);
         Assert.True(Active("HitEffect(Clone)") > 0);
         Assert.All(Object.FindObjectsOfType<PLBulletDamage>().Where(b => b.transform.position.y > 14), b => Assert.False(b.GetComponent<Collider2D>().enabled));
-        More("release GamePlay/AutoFire", "wait 50");
+        Run.More("release GamePlay/AutoFire", "wait 50");
         Assert.Equal(0, Shots("PlayerShotPool"));
     }
 
@@ -64,10 +58,10 @@ public class ShipTests
         var op = GameObject.Find("OptionA").GetComponent<Animator>();
         Assert.False(GameManager.instance._optionMoveLock);
         Assert.True(op.GetBool("_opPosFront"));
-        More("hold GamePlay/AutoFire", "wait 11");
+        Run.More("hold GamePlay/AutoFire", "wait 11");
         Assert.Equal(3, Shots("OptionShotPool"));
         Assert.True(GameManager.instance._energyGauge < 0.5f);
-        More("release GamePlay/AutoFire", "GamePlay/OpDirectL");
+        Run.More("release GamePlay/AutoFire", "GamePlay/OpDirectL");
         Assert.True(GameManager.instance._optionMoveLock);
         Assert.False(op.GetBool("_opPosFront"));
     }

@@ -8,13 +8,6 @@ public class StageTests
 {
     static readonly string[] Play = { "wait 2", "Command/ButtonSubmit", "wait 10", "GamePlay/ButtonSubmit", "wait 70" };
     static string Run_(params string[] more) => Run.Play(Play.Concat(more).ToArray());
-    /// <summary>Runs more lines on the running host and returns what they printed.</summary>
-    static string More(params string[] lines)
-    {
-        var old = System.Console.Out; var w = new System.IO.StringWriter(); System.Console.SetOut(w);
-        try { foreach (var l in lines) Host.Command(l); } finally { System.Console.SetOut(old); }
-        return w.ToString();
-    }
     static bool Active(string name) => GameObject.Find(name) != null;
     static string Text(string name) => GameObject.Find(name).GetComponent<TMPro.TMP_Text>().text;
 
@@ -23,14 +16,14 @@ public class StageTests
     {
         Run_();
         var seen = "";
-        for (int i = 0; i < 4; i++) { More("GamePlay/TimeAdd"); seen += (Active("StatusBoard1") ? "1" : "-") + (Active("StatusBoard2") ? "2" : "-") + " "; }
+        for (int i = 0; i < 4; i++) { Run.More("GamePlay/TimeAdd"); seen += (Active("StatusBoard1") ? "1" : "-") + (Active("StatusBoard2") ? "2" : "-") + " "; }
         Assert.Equal("1- -2 12 -- ", seen);
-        More("wait 360"); // the soda bar (y 14, speed -2) sinks onto the ship: item multiple x1
+        Run.More("wait 360"); // the soda bar (y 14, speed -2) sinks onto the ship: item multiple x1
         Assert.Equal(1, GameManager.instance._itemMultiples);
         int before = GameManager.instance._score;
-        More("wait 6"); // 10 x 1 every 3 frames
+        Run.More("wait 6"); // 10 x 1 every 3 frames
         Assert.Equal(before + 20, GameManager.instance._score);
-        Assert.Contains("[Scene] Scene_Title", More("GamePlay/SceneReload"));
+        Assert.Contains("[Scene] Scene_Title", Run.More("GamePlay/SceneReload"));
         Assert.Equal("HELLO  WORLD.", GameManager.instance._hiscore10millionTime);
     }
 
@@ -41,17 +34,17 @@ public class StageTests
         Assert.Equal("Exp. 000000  StD. 000000\n\nGameRank.  000\nENBSpeed * 1.0\n\nOPMoveLock. True", Text("DebugInfo"));
         // Not rebuilt while its values stay; rebuilt once the rank rises as play starts.
         GameObject.Find("DebugInfo").GetComponent<TMPro.TMP_Text>().text = "kept";
-        More("wait 1");
+        Run.More("wait 1");
         Assert.Equal("kept", Text("DebugInfo"));
-        More("wait 60");
+        Run.More("wait 60");
         Assert.Contains("GameRank.  001", Text("DebugInfo"));
         Assert.Equal("FPS: 60.0", Text("FPSDisplay"));
         Assert.Matches(@"^Triangles : 12\nVertices  : 24\nTotal Memory : \d+ bytes\nMono Memory  : \d+ bytes\nActive Game Objects  : \d+", Text("PerformanceMonitor"));
         var junk = new byte[20_000_000];
-        More("wait 1");
+        Run.More("wait 1");
         System.GC.KeepAlive(junk); junk = null;
         System.GC.Collect();
-        More("wait 1");
+        Run.More("wait 1");
         Assert.Contains("GC OCCURRED!", Text("PerformanceMonitor"));
     }
 
@@ -70,13 +63,13 @@ public class StageTests
         var o = Run_("hold GamePlay/Move 1 0", "wait 180");
         Assert.Contains("[Screen] 960 x 960 windowed", o);
         Assert.Equal(17f / 3.3f, Camera.main.transform.position.x, 3);
-        More("release GamePlay/Move", "hold GamePlay/Move -1 0", "wait 300");
+        Run.More("release GamePlay/Move", "hold GamePlay/Move -1 0", "wait 300");
         Assert.Equal(-17f / 3.3f, Camera.main.transform.position.x, 3);
-        o = More("release GamePlay/Move", "GamePlay/SceneReload", "wait 2", "Command/ButtonSubmit",
+        o = Run.More("release GamePlay/Move", "GamePlay/SceneReload", "wait 2", "Command/ButtonSubmit",
             "GamePlay/Navigate 0 -1", "GamePlay/Navigate 0 -1", "GamePlay/MusicSelectButton", "wait 10");
         Assert.Equal(960, GameObject.Find("QuitImage").GetComponent<Image>().sprite.texture.width);
         Assert.DoesNotContain("Application.Quit", o);
-        Assert.Contains("Application.Quit", More("wait 200"));
+        Assert.Contains("Application.Quit", Run.More("wait 200"));
     }
 
     [Fact]
@@ -93,10 +86,10 @@ public class StageTests
         Assert.Equal((4f, 16f, 100f), (stars.simulationSpeed, stars.GetComponent<ParticleSystemRenderer>().lengthScale, GameManager.instance._ExpScrollMultiple));
         // The clock's end: the map fades its materials, the warp plays GameComplete, then the ground hides.
         var ground = GameObject.Find("MapGround").GetComponent<Renderer>();
-        More("wait 3850");
+        Run.More("wait 3850");
         Assert.All(ground.materials, m => Assert.InRange(m.color.a, 0.1f, 0.9f));
         Assert.True(Object.FindObjectOfType<WarpEffectMap>().GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GameComplete"));
-        More("wait 400");
+        Run.More("wait 400");
         Assert.False(ground.gameObject.activeSelf);
         ground.gameObject.SetActive(true); // enabled again while the game is over, it hides at once
         Assert.False(ground.gameObject.activeSelf);

@@ -30,7 +30,7 @@ public class TitleTests
         Run.Play(Options.Concat(new[] { "GamePlay/Navigate 0 -1", "GamePlay/Navigate 1 0", "GamePlay/Navigate 1 0", "wait 2" }).ToArray());
         Assert.Equal("Quad Fighter K\n  /  Takeaki Kunimoto", Text("titleField"));
         Assert.Equal("002", Text("carnivalModeBGMNumber"));
-        foreach (var l in new[] { "GamePlay/Cancel", "GamePlay/ButtonSubmit", "wait 10" }) Host.Command(l);
+        Run.More("GamePlay/Cancel", "GamePlay/ButtonSubmit", "wait 10");
         Assert.Equal("Quad Fighter K", Text("MusicNumber"));
         Assert.Equal("Takeaki Kunimoto", Text("Artists"));
         Assert.DoesNotContain("QuadFighterK_Loop", BGMManager.Instance.GetCurrentAudioNames());
