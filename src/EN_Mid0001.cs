@@ -19,9 +19,11 @@ public class EN_Mid0001: MonoBehaviour
 
     void Start()
     {
-        // Replaces any Inspector-assigned EnemyHP with the one on this object; if there is none,
-        // the swap never happens.
-        enemyHP = GetComponent<EnemyHP>();
+        // Without an Inspector-assigned EnemyHP, the one on this object is watched.
+        if (enemyHP == null)
+        {
+            enemyHP = GetComponent<EnemyHP>();
+        }
     }
 
     void Update()

@@ -169,8 +169,6 @@ public class EnemyHP : MonoBehaviour
 		{
             _destroyed = true;
 			// 敵が爆発して表示上消え、もう一回呼び出されて壊されるのを防ぐため_destroy変数導入
-            explosion = Instantiate(explosionPrefab, transform.position, Quaternion.identity, transform);
-            _explosionScript = explosion.GetComponent<EF_ExpToParentDeactivate>();
             if (_sr != null)
             {
                 _sr.enabled = false; // こうすると子オブジェクトは消えない
@@ -184,6 +182,7 @@ public class EnemyHP : MonoBehaviour
                 transform
             );
             explosion.transform.localPosition = Vector3.zero;
+            _explosionScript = explosion.GetComponent<EF_ExpToParentDeactivate>();
             // 子オブジェクトを見えるようにしてから爆発させる
             explosion.SetActive(true);
             // Kills before the game has started pay out nothing.

@@ -32,7 +32,7 @@ public class GameCompletBoard : MonoBehaviour
         tmp2.text = GameManager.instance._itemMultiples.ToString();
         tmp3.text = GameManager.instance._experiencePoints.ToString();
         tmp4.text = GameManager.instance._hiscore10millionTime.ToString();
-        tmp5.text = GameManager.instance._hiscore10millionTime.ToString();
+        tmp5.text = GameManager.instance._score.ToString();
     }
 
     public void _ResultMusic()

@@ -35,6 +35,7 @@ public class LoopSoundScript : MonoBehaviour
             // resumes at 20.05. isLooping stays false until playback has entered the section once,
             // so audio before the section plays untouched.
             audioSource.time = loopStartTime + (audioSource.time - loopEndTime);
+            loopCounter = 0f;
         }
 
         //ループ開始時間以降の場合

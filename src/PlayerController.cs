@@ -79,11 +79,12 @@ public class PlayerController : MonoBehaviour
         moveInput.x = 0;
         moveInput.y = 0;
 
-        // The action is built in code with only a gamepad left-stick binding, and only its
-        // performed event is handled, so moveInput changes only on performed callbacks.
+        // The action is built in code with only a gamepad left-stick binding; its performed and
+        // canceled events are handled, so a released stick sets moveInput back to zero.
         moveAction = new InputAction("PlayerMove", binding: "<Gamepad>/leftStick");
         moveAction.Enable();
         moveAction.performed += _OnMovePerformed;
+        moveAction.canceled += _OnMovePerformed;
         animator = GetComponent<Animator>();
     }
 
@@ -92,6 +93,7 @@ public class PlayerController : MonoBehaviour
         // Disabling and unsubscribing stops callbacks from reaching the destroyed component.
         moveAction.Disable();
         moveAction.performed -= _OnMovePerformed;
+        moveAction.canceled -= _OnMovePerformed;
     }
    
     public void Start()

@@ -56,8 +56,8 @@ public class Zako000a : MonoBehaviour
             }
             else if (!movereturn && moveChange)
             {
-                // While cooldownTimer is zero or above the enemy moves sideways; below zero it
-                // drifts down at half horizontal speed the other way.
+                // While cooldownTimer is zero or above the enemy moves sideways, one count a step;
+                // below zero it drifts down at half horizontal speed the other way.
                 if (cooldownTimer < 0f)
                 {
                     enemyPos += new Vector3(-vx * 0.5f, -1f, 0f) * speed * Time.fixedDeltaTime;
@@ -66,6 +66,7 @@ public class Zako000a : MonoBehaviour
                 {
                     enemyPos += new Vector3(vx, 0f, 0f) * speed * Time.fixedDeltaTime;
                 }
+                cooldownTimer--;
             }
             else
             {
@@ -93,8 +94,8 @@ public class Zako000a : MonoBehaviour
     {
         if (enemyPos.x < -deadZone || enemyPos.x > deadZone)
         {
-            // Mirrors x to the opposite edge, so an enemy at x = 23 reappears at x = -23.
-            enemyPos.x *= -1f;
+            // Mirrors x to the opposite edge, so an enemy at x = 23 reappears at x = -22.
+            enemyPos.x = Mathf.Clamp(-enemyPos.x, -deadZone, deadZone);
         }
         transform.position = new Vector3(enemyPos.x, enemyPos.y, 0f);
     }

@@ -83,8 +83,7 @@ public static partial class Host
             {
                 var own = (InputAction)typeof(PlayerController).GetField("moveAction", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pc);
                 if (own == null) continue;
-                // A released stick springs back through its centre (a last value inside the dead zone) before it cancels.
-                if (c.canceled) { own.Move(Vector2.zero); own.Release(); } else own.Move(c.ReadValue<Vector2>());
+                if (c.canceled) own.Release(); else if (c.started) own.Press(c.ReadValue<Vector2>()); else own.Move(c.ReadValue<Vector2>());
             }
             return;
         }
