@@ -21,17 +21,20 @@ public class ItemTests
     public void ShotBoxesLaunchTreasuresOneCaughtWithTheBannerOneLostSodaBarPickedUpAndABoxTimesOut()
     {
         var o = Items(7);
-        Assert.Contains("text getMore: GET MORE!", o);                   // first treasures at rank 1
-        Assert.Contains("markers shown: 2", o);
+        Assert.Contains("text getMore: GET MORE!", o);                   // the first treasure at rank 1
+        Assert.Contains("markers shown: 1", o);
         Assert.Contains("[Audio] MusicManager: systemSEList1", o);         // soda bar
         Assert.Equal(1, GM._itemMultiples);
         Assert.Contains("text bonusName: TREASURE", o);
         Assert.Contains("text bonusPoints: 1000<size=24> pts</size>", o);
         Assert.Contains("bonus table 1", o);                               // caught: one step up
-        Assert.Equal(0, GM._bonusTablePoints);                             // lost: two down, clamped
+        Assert.Single(Object.FindObjectsOfType<ITEM_Treasure>());          // one explosion a box, one treasure
         Assert.Empty(Object.FindObjectsOfType<TreasurBox>());              // second shot, third timed out
         Assert.Equal(2, GM._airShootDown);
         Assert.DoesNotContain(Object.FindObjectsOfType<TMPro.TMP_Text>(), t => t.name == "getMore"); // rank 4: erased
+        Run.More("wait 300");
+        Assert.Empty(Object.FindObjectsOfType<ITEM_Treasure>());
+        Assert.Equal(0, GM._bonusTablePoints);                             // lost: two down, not below 0
     }
 
     [Fact]
@@ -71,13 +74,26 @@ public class ItemTests
     {
         var o = Play("wait 3960", "show", "GamePlay/Fire");
         Assert.Contains("[BGM] BGM/BGM99-JingleStageClear2", o);
-        foreach (var t in new[] { "tmp1: " + GM._airShootDown, "tmp2: 1", "tmp3: " + GM._experiencePoints, "tmp4: TIME  UP!", "tmp5: TIME  UP!" }) Assert.Contains("text " + t, o);
+        foreach (var t in new[] { "tmp1: " + GM._airShootDown, "tmp2: 1", "tmp3: " + GM._experiencePoints, "tmp4: TIME  UP!", "tmp5: " + GM._score }) Assert.Contains("text " + t, o);
         Assert.False(Object.FindObjectOfType<GameCompletBoard>()._gameExitOK); // _ResultMusic not yet called
         Assert.Equal("Scene_TestRoom", Scene());
         Host.Command("wait 180");
         Assert.True(Object.FindObjectOfType<GameCompletBoard>()._gameExitOK);
         Host.Command("GamePlay/Fire");
         Assert.Equal("Scene_Title", Scene());
+    }
+    [Fact]
+    public void AScriptsExceptionInAClipEventIsLoggedAndPlayGoesOn()
+    {
+        Items(3);
+        var t = Object.FindObjectOfType<ITEM_Treasure>();
+        t._myScore = new int[0];
+        t.transform.position = GameObject.Find("Player").transform.position;
+        var o = Run.More("wait 60");
+        Assert.Contains("[Exception] IndexOutOfRangeException", o);        // addScore, at the ITEM_Get clip's end
+        Assert.Null(Object.FindObjectOfType<ITEM_Treasure>());             // the clip's next call still ran
+        Run.More("GamePlay/Fire", "wait 2");
+        Assert.Contains(Object.FindObjectsOfType<PlayerMainShot>(), s => s.gameObject.activeSelf);
     }
     static string Scene() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 

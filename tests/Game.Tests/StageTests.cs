@@ -49,11 +49,11 @@ public class StageTests
     }
 
     [Fact]
-    public void AWholeGameGoesOnPastAScriptsExceptionToTheBoardAndTheTitle()
+    public void AWholeGameRunsToTheBoardAndTheTitle()
     {
         var o = Run.Play(Run.Input("game.txt"));
-        Assert.Single(System.Text.RegularExpressions.Regex.Matches(o, @"\[Exception\] IndexOutOfRangeException"));
-        Assert.True(o.IndexOf("[Exception]") < o.IndexOf("TIME  UP!"));
+        Assert.DoesNotContain("[Exception]", o); // a treasure lost in the frame another is taken: the step stays at 0 or above
+        Assert.Contains("text tmp4: TIME  UP!", o);
         Assert.Equal("Scene_Title", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
