@@ -133,6 +133,47 @@ public class EnemyTests
     }
 
     [Fact]
+    public void Zako000aTurnsDownAfterItsSidewaysStepsAndWrapsOnceAtTheEdge()
+    {
+        Run.Play(Start);
+        var g = new GameObject("Z");
+        g.transform.position = new Vector3(21, 8, 0);
+        g.AddComponent<EnemyHP>()._moveStart = true;
+        typeof(Zako000a).GetField("speed", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(g.AddComponent<Zako000a>(), 6f);
+        int flips = 0; float lastX = 21, lowest = 8;
+        for (int i = 0; i < 600; i++)
+        {
+            Engine.Run(1);
+            var p = g.transform.position;
+            if (Mathf.Sign(p.x) != Mathf.Sign(lastX)) flips++;
+            lastX = p.x; lowest = Mathf.Min(lowest, p.y);
+        }
+        Assert.True(lowest < -14);                    // sideways for 40 steps, then back down
+        Assert.True(g.transform.position.y > lowest); // and up for good
+        Assert.Equal(1, flips);                       // past x 22 it comes in from the other side, once
+    }
+
+    [Fact]
+    public void EN_Mid0001WatchesAnAssignedEnemyHP()
+    {
+        Run.Play(Start);
+        var watched = new GameObject("Core").AddComponent<EnemyHP>();
+        var g = new GameObject("Mid");
+        g.SetActive(false);
+        var wing = new GameObject("Wing"); wing.transform.SetParent(g.transform); wing.SetActive(false);
+        var hatch = new GameObject("Hatch"); hatch.transform.SetParent(g.transform);
+        var mid = g.AddComponent<EN_Mid0001>();
+        mid.enemyHP = watched; mid.targetGameObject = wing; mid.inactiveGameObject0 = hatch;
+        g.SetActive(true);
+        Engine.Run(2);
+        Assert.True(hatch.activeSelf);
+        watched._destroyed = true;
+        Engine.Run(1);
+        Assert.True(wing.activeSelf);
+        Assert.False(hatch.activeSelf);
+    }
+
+    [Fact]
     public void PoolHandsOutCopiesUntilAllInUse()
     {
         Assert.Contains("shots in use 20/20", Shows().Last());

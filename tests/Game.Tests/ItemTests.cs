@@ -70,6 +70,21 @@ public class ItemTests
     }
 
     [Fact]
+    public void ACountDownClockRunsFromTheTotalAndEndsTheRunAtZero()
+    {
+        Play();
+        var timer = Object.FindObjectOfType<Timer_CountDown>();
+        timer._countDownGame = true; timer._remainingTime = 60f;           // the field's default mode, as its Start sets it
+        Run.More("wait 150");
+        Assert.False(GM._gameEnd);
+        Assert.StartsWith("00:5", timer._infoRText.text);
+        timer._remainingTime = 0.05f;
+        Run.More("wait 5");
+        Assert.True(GM._gameEnd);
+        Assert.Equal("TIME  UP!", GM._hiscore10millionTime);
+    }
+
+    [Fact]
     public void CompletionBoardIgnoresAnEarlyExitAndLaterLoadsTheTitle()
     {
         var o = Play("wait 3960", "show", "GamePlay/Fire");

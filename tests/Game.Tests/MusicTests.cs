@@ -47,6 +47,7 @@ public class MusicTests
         for (int i = 0; i < 120 && loop.time >= last; i++) { last = loop.time; Host.Command("wait 1"); }
         Assert.InRange(last, 3.9f, 4.05f);
         Assert.InRange(loop.time, 2f, 2.1f);
+        for (int i = 0; i < 60; i++) { last = loop.time; Host.Command("wait 1"); Assert.True(loop.time > last); } // no second jump
     }
 
     [Theory]
