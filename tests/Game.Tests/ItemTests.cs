@@ -98,6 +98,26 @@ public class ItemTests
         Assert.Equal("Scene_Title", Scene());
     }
     [Fact]
+    public void ATreasureLostInTheFrameAnotherIsTakenLeavesTheStepAtZero()
+    {
+        Items(3);
+        var taken = Object.FindObjectOfType<ITEM_Treasure>();
+        var lost = Object.Instantiate(taken.gameObject);
+        taken.transform.position = GameObject.Find("Player").transform.position;
+        var get = taken.GetComponent<Animator>();
+        var o = "";
+        while (taken != null)
+        {
+            var s = get.GetCurrentAnimatorStateInfo(0);
+            if (s.IsName("ITEM_Get") && s.normalizedTime >= 1) lost.transform.position = new Vector3(0, -20, 0); // the frame ITEM_Get's end calls addScore
+            o += Run.More("wait 1");
+        }
+        Assert.True(lost == null);                                          // lost below
+        Assert.DoesNotContain("[Exception]", o);
+        Assert.Equal(1, GM._bonusTablePoints);                             // 0, less two, held at 0; then one up
+    }
+
+    [Fact]
     public void AScriptsExceptionInAClipEventIsLoggedAndPlayGoesOn()
     {
         Items(3);

@@ -43,6 +43,7 @@ public class MusicTests
     {
         Play(4, "wait 240");
         var loop = GameObject.Find("BGM_AShootingStar_Loop").GetComponent<AudioSource>();
+        loop.pitch = 1.1f;                                               // the sound runs ahead of the frame clock
         float last = loop.time;
         for (int i = 0; i < 120 && loop.time >= last; i++) { last = loop.time; Host.Command("wait 1"); }
         Assert.InRange(last, 3.9f, 4.05f);
