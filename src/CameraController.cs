@@ -1,6 +1,6 @@
 /*
- * Each LateUpdate sets the camera's x to a fraction of the player's x, and FixedUpdate separately
- * clamps the camera's x within symmetric limits; the two run on independent schedules.
+ * Each LateUpdate sets the camera's x to a fraction of the player's x and clamps it within symmetric
+ * limits, as FixedUpdate also does, so the camera is drawn within them.
  */
 using UnityEngine;
 
@@ -40,6 +40,7 @@ public class CameraController : MonoBehaviour
 		cameraPosition.x = playerPosition.x / cameraPositionMultiplier;
 
 		transform.position = cameraPosition;
+		MovingRestrictions();
 	}
 
 	#endregion

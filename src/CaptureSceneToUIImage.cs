@@ -11,6 +11,7 @@ public class CaptureSceneToUIImage : MonoBehaviour
 {
     public Image targetImage; // 画像を表示するUIイメージ
     private Animator _anim;
+    private Sprite _lastShot; // 前回のキャプチャ
 
     void Awake()
     {
@@ -53,6 +54,12 @@ public class CaptureSceneToUIImage : MonoBehaviour
 
         // UIイメージに適用
         targetImage.sprite = screenShot;
+        if (_lastShot != null)
+        {
+            Destroy(_lastShot.texture);
+            Destroy(_lastShot);
+        }
+        _lastShot = screenShot;
 
         // クリーンアップ
         Destroy(renderTexture);

@@ -34,8 +34,14 @@ public class SceaneController : MonoBehaviour
     {
         _multipleTimer = _timerAmount;
 
-        _statusBoard[0].SetActive(false);
-        _statusBoard[1].SetActive(false);
+        if (_statusBoard.Length != 0)
+        {
+            _statusBoard[0].SetActive(false);
+        }
+        if (_statusBoard.Length > 1)
+        {
+            _statusBoard[1].SetActive(false);
+        }
     }
 
     // Update is called once per frame

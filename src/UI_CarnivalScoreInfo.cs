@@ -55,6 +55,7 @@ public class UI_CarnivalScoreInfo : MonoBehaviour
                 MusicManager.instance._PlayerVoice(12, true);
                 _CheerVoice();
 
+                StopAllCoroutines(); // 前の非表示待ちを止める
                 StartCoroutine(DeactivateAfterAnimation());
             }
         }

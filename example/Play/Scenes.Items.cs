@@ -63,7 +63,7 @@ public static partial class Host
         soda.AddComponent<SodaBar>().speed = -2f;
 
         // Treasure boxes, spawned by spawners as they come into view: a box shot down bursts (its
-        // two explosions each launch a treasure) and pays experience; one left alone times out.
+        // explosion launches a treasure) and pays experience; one left alone times out.
         var treasure = Treasure();
         var exp = Template("TreasurBoxExplosion");
         exp.AddComponent<Animator>().runtimeAnimatorController = Clips(("EF_TreasurBox", 0.5f));
