@@ -52,7 +52,7 @@ public class StageTests
     public void AWholeGameRunsToTheBoardAndTheTitle()
     {
         var o = Run.Play(Run.Input("game.txt"));
-        Assert.DoesNotContain("[Exception]", o); // a treasure lost in the frame another is taken: the step stays at 0 or above
+        Assert.DoesNotContain("[Exception]", o);
         Assert.Contains("text tmp4: TIME  UP!", o);
         Assert.Equal("Scene_Title", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
