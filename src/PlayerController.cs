@@ -390,8 +390,7 @@ public class PlayerController : MonoBehaviour
         {
             if(_col.CompareTag("AIREnemy") || _col.CompareTag("InfObject"))
             {
-                string _playerOut = "PLAYER OUT!!";
-                UI_SystemStatusTMP.Instance.DisplayText(_playerOut);
+                UI_SystemStatusTMP.Instance.DisplayText("PLAYER OUT!!");
                 _damageHitEffect.SetActive(true);
                 // The counter is clamped to 0 to 999 before it is shown.
                 _damageHitPoint = Mathf.Clamp(_damageHitPoint + 1, 0, 999);
@@ -399,8 +398,7 @@ public class PlayerController : MonoBehaviour
                 GameManager.instance._playerDeath = true;
                 float _gameRank = GameManager.instance._gameRank;
                 // Cuts the rank by 10% and rounds it, for example 57 becomes 51.3 and then 51.
-                int _gameRankFloat = Mathf.RoundToInt(_gameRank - _gameRank * 0.1f);
-                GameManager.instance._gameRank = _gameRankFloat;
+                GameManager.instance._gameRank = Mathf.RoundToInt(_gameRank - _gameRank * 0.1f);
                 // The collider may lack EnemyHP; in that case no enemy damage is applied.
                 EnemyHP _airEnemyHP = _col.GetComponent<EnemyHP>();
                 if(_airEnemyHP != null)

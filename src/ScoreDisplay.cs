@@ -12,8 +12,8 @@ public class ScoreDisplay : MonoBehaviour
 
     void Start()
     {
-        scoreText.text = $"{"00"}";
-        scoreTextBack.text = $"{"000000000"}";
+        scoreText.text = "00";
+        scoreTextBack.text = "000000000";
     }
 
     void Update()
