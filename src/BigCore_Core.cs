@@ -123,8 +123,7 @@ public class BigCore_Core : MonoBehaviour
                 PLBulletDamage _playerBullet = _col.GetComponent<PLBulletDamage>();
                 if (_playerBullet != null)
                 {
-                    int balletDamage = _playerBullet.balletDamage;
-                    _myHP = Mathf.Max(_myHP - balletDamage, 0);
+                    _myHP = Mathf.Max(_myHP - _playerBullet.balletDamage, 0);
 
                     // The killing hit plays no hit sound; CheckHP handles death on the next
                     // Update. A bonus target adds 10 score per non-lethal hit.

@@ -28,7 +28,7 @@ public class ENBullet000 : MonoBehaviour
         _rb = GetComponent<Rigidbody2D>();
         _gameRankSpeed = GameManager.instance._enemyBulletMultiplier;
         // 弾速に_gameRankSpeedを乗算。ゲーム進行と共に弾速が上がるようにする。
-        _speed = (_defaultSpeed * 1f) * (_gameRankSpeed);
+        _speed = _defaultSpeed * _gameRankSpeed;
     }
     void Update()
     {

@@ -71,7 +71,7 @@ public class EN_Mid0005Surazal: MonoBehaviour
                     MusicManager.instance._PlayerSystemSE(5, true);
                 }
 
-                BonusText.Instance.DisplayText("SPECIAL  BONUS", ((int)80000).ToString() + "<size=24> pts</size>");
+                BonusText.Instance.DisplayText("SPECIAL  BONUS", 80000.ToString() + "<size=24> pts</size>");
                 GameManager.instance._OnBonusText = true;
 
                 GameManager.instance._score += 78000;

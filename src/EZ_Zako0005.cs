@@ -65,9 +65,7 @@ public class EZ_Zako0005: MonoBehaviour
         if (!_yarareta && MusicManager.instance._bgmSelectNumber == 12){
             if (enemyHP._destroyed){
                 _yarareta = true;
-                Vector3 _instantPos = transform.position;
-                Quaternion _instantRota = Quaternion.identity;
-                Instantiate(_oyajimanDestroySporn,_instantPos,_instantRota);
+                Instantiate(_oyajimanDestroySporn,transform.position,Quaternion.identity);
             }
         }
     }

@@ -54,11 +54,9 @@ public class TreasurBox : MonoBehaviour
             // The step rate eases from _moveSpeed down to a fifth of it as _moveTimer grows; with
             // 30 at 60 frames per second, _moveTimer goes 0.5, 0.8, 0.98, then about 1.09, so the
             // box lands in four frames.
-            float normalizedSpeed = _moveSpeed;
-            float finalSpeed = normalizedSpeed * 0.2f;
-            float lerpSpeed = Mathf.Lerp(normalizedSpeed, finalSpeed, _moveTimer);
-            float deltaLerpSpeed = lerpSpeed * Time.deltaTime;
-            _moveTimer += deltaLerpSpeed;
+            float finalSpeed = _moveSpeed * 0.2f;
+            float lerpSpeed = Mathf.Lerp(_moveSpeed, finalSpeed, _moveTimer);
+            _moveTimer += lerpSpeed * Time.deltaTime;
 
             // Lerping from the current position compounds each frame; once _moveTimer passes 1,
             // Lerp clamps t and lands exactly on B, so the equality test below succeeds.
