@@ -10,11 +10,11 @@ public class BackGround_Star : MonoBehaviour
 {
 
     public ParticleSystem _particleSystem;
-    int variable;
+    int playerSpeed;
 
     void FixedUpdate()
     {
-        variable = GameManager.instance._playerSpeed;
+        playerSpeed = GameManager.instance._playerSpeed;
         UpdateParticleSystemParameters();
     }
 
@@ -27,7 +27,7 @@ public class BackGround_Star : MonoBehaviour
         // Higher speeds run the simulation faster and stretch streaks longer but lower the cap.
         // For example, speed 2 gives 4x simulation, length scale 16, 256 particles and a
         // multiplier of 100.
-        switch (variable)
+        switch (playerSpeed)
         {
             case 0:
                 main.simulationSpeed = 1f;

@@ -81,7 +81,7 @@ public class BonusText : MonoBehaviour
         GameManager.instance._OnBonusText = false;
     }
 
-    public void DisplayText(string text1, string text2)
+    public void DisplayText(string bonusName, string bonusPoints)
     {
         // Enabling runs OnEnable first, so the texts set below replace what it wrote.
         gameObject.SetActive(true);
@@ -89,8 +89,8 @@ public class BonusText : MonoBehaviour
         {
             _anim.Play("BonusText", 0, 0f);
         }
-        _bonusName.text = text1;
-        _bonusPoints.text = text2;
+        _bonusName.text = bonusName;
+        _bonusPoints.text = bonusPoints;
     }
 
     /// <summary>

@@ -22,7 +22,7 @@ public class CameraController : MonoBehaviour
 	#region Variables
 
 	private Vector2 cameraPosition;
-	private Vector2 playerPos;
+	private Vector2 clampedPosition;
 
 	#endregion
 
@@ -49,10 +49,10 @@ public class CameraController : MonoBehaviour
 
 	private void MovingRestrictions()
 	{
-		playerPos = transform.position;
+		clampedPosition = transform.position;
 		// A camera x of 20 becomes 17.
-		playerPos.x = Mathf.Clamp(playerPos.x, -playerPosXClamp, playerPosXClamp);
-		transform.position = new Vector2(playerPos.x, playerPos.y);
+		clampedPosition.x = Mathf.Clamp(clampedPosition.x, -playerPosXClamp, playerPosXClamp);
+		transform.position = new Vector2(clampedPosition.x, clampedPosition.y);
 	}
 
 	#endregion

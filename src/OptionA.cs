@@ -20,7 +20,7 @@ public class OptionA : MonoBehaviour
     Rigidbody2D rb;
     Collider2D cols;
 
-    int _playerPosition;
+    int _moveDirection;
     bool _playerDead = false;
     bool _gameEnded = false;
 
@@ -167,7 +167,7 @@ public class OptionA : MonoBehaviour
     {
         if(GameManager.instance._gameStart && context.started && !GameManager.instance._playerDeath && !GameManager.instance._gameEnd)
         {
-            _playerPosition = GameManager.instance._moveFlag;
+            _moveDirection = GameManager.instance._moveFlag;
 
             if(_opMoveLock && GameManager.instance._energyGauge >= 0.1f)
             {
@@ -176,7 +176,7 @@ public class OptionA : MonoBehaviour
                 _opMoveLock = false;
 
                 // Same mapping as the right stick, plus 0, which also gives the neutral position.
-                switch (_playerPosition)
+                switch (_moveDirection)
                 {
                     case 0:
                         _opPositionName = "_opPosNeutral";//オプションをアニメーションの名前で制御する

@@ -31,8 +31,8 @@ public class SnakeMovement : MonoBehaviour
 
     void Update()
     {
-        float verticalOffset = Mathf.Sin(Time.time * frequency);
-        float offsetX = startingX + amplitude * verticalOffset;
+        float sine = Mathf.Sin(Time.time * frequency);
+        float offsetX = startingX + amplitude * sine;
 
         float currentY = transform.position.y;
         float currentZ = transform.position.z;

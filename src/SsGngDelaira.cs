@@ -15,7 +15,7 @@ public class SsGngDelaira : MonoBehaviour
     private EnemyHP enemyHP;
     private int lastHP;
     private bool isActive = true;
-    private bool isTimerUp = true;
+    private bool canRaiseCounter = true;
 
     void Start()
     {
@@ -89,9 +89,9 @@ public class SsGngDelaira : MonoBehaviour
                 }
                 // This is independent of the bonus check: the counter rises by 0.5 on the first
                 // zero-HP update even when no bonus is paid.
-                if(isTimerUp)
+                if(canRaiseCounter)
                 {
-                    isTimerUp = false;
+                    canRaiseCounter = false;
                     GameManager.instance._delairaCounter += 0.5f;
                 }
 

@@ -39,14 +39,14 @@ public class UI_DiskJocky : MonoBehaviour
             _anim.Play("UI_DiskJocky", 0, 0f);
         }
     }
-    public void _DiskJockyTextEnable(string text1, string text2)
+    public void _DiskJockyTextEnable(string musicNumber, string artistName)
     {
         gameObject.SetActive(true);
         if(_anim.gameObject.activeSelf)
         {
             _anim.Play("UI_DiskJocky", 0, 0f);
         }
-        _musicNumber.text = text1;
-        _artists.text = text2;
+        _musicNumber.text = musicNumber;
+        _artists.text = artistName;
     }
 }

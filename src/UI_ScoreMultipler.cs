@@ -19,8 +19,8 @@ public class UI_ScoreMultipler : MonoBehaviour
 
     void Update()
     {
-        int _puzzleScore = GameManager.instance._experiencePoints;
-        if (_currentThresholdIndex < _scoreThresholds.Length && _puzzleScore >= _scoreThresholds[_currentThresholdIndex])
+        int experiencePoints = GameManager.instance._experiencePoints;
+        if (_currentThresholdIndex < _scoreThresholds.Length && experiencePoints >= _scoreThresholds[_currentThresholdIndex])
         {
             // With thresholds 100 and 300 and points jumping to 350, two frames raise the
             // multiplier to 2 and then 3; sound plays only on the first, and _playedSound resets

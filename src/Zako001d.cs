@@ -14,7 +14,7 @@ public class Zako001d : MonoBehaviour
     float _directionX = 1.0f;
     private Vector2 _playerPosition;
     bool _DropOut;
-    private int i;
+    private int _shotCount;
     EnemyHP enemyHP;
     [Header("敵弾の種類")]
     public GameObject prefabToSpawn;
@@ -70,12 +70,12 @@ public class Zako001d : MonoBehaviour
         float angle = Mathf.Atan2(directionToPlayer.y, directionToPlayer.x) * Mathf.Rad2Deg;
         // Rank, shot count and interval must all hold: the first shot waits 0.2 seconds after the
         // drop and the next two follow 0.1 seconds apart. Below _shootRank nothing is fired.
-        if (GameManager.instance._gameRank >= _shootRank && i < 3 && _timeSinceLastSpawn >= spawnInterval)
+        if (GameManager.instance._gameRank >= _shootRank && _shotCount < 3 && _timeSinceLastSpawn >= spawnInterval)
         {
             Instantiate(prefabToSpawn, spawnLocation.transform.position, Quaternion.Euler(0f, 0f, angle + angleOffset));
             _timeSinceLastSpawn = 0f;
             spawnInterval = 0.1f;
-            i++;
+            _shotCount++;
         }
     }
 }
