@@ -34,7 +34,7 @@ public class UI_SystemStatusTMP : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    // TextToDisplay: 表示させたいテキストを格納
+    // _sysText: 表示させたいテキストを格納
     public void DisplayText(string _sysText)
     {
         gameObject.SetActive(true);
