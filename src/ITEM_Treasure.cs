@@ -1,7 +1,8 @@
 /*
  * Treasure pickup launched with a random sideways impulse toward the player's side and a fixed
  * upward impulse, then left to fall under physics. Dropping below y = -19.5 takes two steps off
- * GameManager's shared bonus table step, not below 0, and destroys it, while touching the player freezes it in
+ * GameManager's shared bonus table step, not below 0, and destroys it, while touching the player
+ * freezes it in
  * place and starts its _Get animation. addScore turns the current step into a score from _myScore,
  * shows it as bonus text and advances the step by one.
  */

@@ -1,6 +1,7 @@
 /*
  * Keeps the race clock in _infoRText and ends the run. Each Update first tests the end condition,
- * which is a score of 10,000,000 or the clock reaching 0 (count-down) or _totalTime (count-up). The first time it holds, Update
+ * which is a score of 10,000,000 or the clock reaching 0 (count-down) or _totalTime (count-up).
+ * The first time it holds, Update
  * sets GameManager's end and lock flags, stores the clock text as the finish time and shows the
  * result object. Otherwise, while GameManager says the game has started and is neither locked nor
  * ended, the clock moves down or up depending on _countDownGame, redrawing its text and colour

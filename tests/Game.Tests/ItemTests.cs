@@ -97,6 +97,7 @@ public class ItemTests
         Host.Command("GamePlay/Fire");
         Assert.Equal("Scene_Title", Scene());
     }
+
     [Fact]
     public void ATreasureLostInTheFrameAnotherIsTakenLeavesTheStepAtZero()
     {
